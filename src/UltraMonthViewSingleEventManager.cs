@@ -176,8 +176,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				if ( afterEventIndexes == null )
 				{
-					// Built once, as a one-slot array holding index 0.
-					int[] indexes = new int[1];
+					int[] indexes = new int[] { (int)UltraMonthViewSingleEventIds.AfterScroll, (int)UltraMonthViewSingleEventIds.AfterAppointmentEdit, (int)UltraMonthViewSingleEventIds.AfterNoteEdit };
 					
 					afterEventIndexes = indexes;
 				}
@@ -197,8 +196,7 @@ namespace Infragistics.Win.UltraWinSchedule
             {
                 if (beforeEventIndexes == null)
                 {
-                    // Built once, as a one-slot array holding index 0.
-                    int[] indexes = new int[1];
+                    int[] indexes = new int[] { (int)UltraMonthViewSingleEventIds.BeforeScroll, (int)UltraMonthViewSingleEventIds.BeforeAppointmentEdit, (int)UltraMonthViewSingleEventIds.BeforeNoteEdit, (int)UltraMonthViewSingleEventIds.BeforeActivitiesDeleted };
 
                     beforeEventIndexes = indexes;
                 }

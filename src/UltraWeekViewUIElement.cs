@@ -50,7 +50,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			// change downward. Any non-zero magnitude scrolls the same single step.
 			bool scroll1LineDown = delta < 0;
 			monthView.ScrollControl(monthView.ScrollChangeSmall, scroll1LineDown,
-				ScrollEventType.SmallDecrement, true);
+				scroll1LineDown ? ScrollEventType.SmallDecrement : ScrollEventType.SmallIncrement, true);
 		}
 
 		/// <summary>

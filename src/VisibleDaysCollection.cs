@@ -285,7 +285,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <p class="body">Note that member could not be used from Visual Basic because it has return type which is not compatible with Visual Basic standards. Instead you could use <b>Current</b> property.</p>
 		/// </remarks>
 		/// <returns>The current element of the enumeration that is typed as a <see cref="Infragistics.Win.UltraWinSchedule.VisibleDay"/>.</returns>
-		public VisibleDay Current 
+		public new VisibleDay Current 
 		{
 			get { return (VisibleDay)((IEnumerator)this).Current; }
 		}

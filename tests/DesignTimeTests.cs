@@ -2,6 +2,9 @@ using System.Drawing.Design;
 using Infragistics.Win.UltraWinSchedule;
 using Xunit;
 
+// The tests share Mono's one GDI+ and WinForms thread: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace UltraWinSchedule.Tests
 {
 	public class DesignTimeTests
@@ -10,6 +13,12 @@ namespace UltraWinSchedule.Tests
 		public void SubObjectArrayEditorNoneHasNoEditUI()
 		{
 			Assert.Equal(UITypeEditorEditStyle.None, new SubObjectArrayEditorNone().GetEditStyle(null));
+		}
+
+		[Fact]
+		public void CalendarLookConverterReportsNoProperties()
+		{
+			Assert.False(new CalendarLookConverter().GetPropertiesSupported(null));
 		}
 	}
 }

@@ -390,6 +390,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 		protected override void OnMouseEnter()
 		{
 			base.OnMouseEnter ();
+			this.DayView.DisplayAppointmentToolTip(this.Appointment, this.Rect);
 		}
 
 		/// <summary>

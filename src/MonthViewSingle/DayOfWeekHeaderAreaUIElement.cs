@@ -72,7 +72,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
 			// In compressed weekend mode, Saturday and Sunday share one header, so a start on
 			// either is moved to the first visible day from Monday through Saturday.
-			if ( control.InternalGetWeekendDisplayStyle() == WeekendDisplayStyle.Compress )
+			if ( control.InternalGetWeekendDisplayStyle() == WeekendDisplayStyleEnum.Compressed )
 			{
 				if ( dayOfWeek.DayOfTheWeek == DayOfWeekEnum.Saturday || dayOfWeek.DayOfTheWeek == DayOfWeekEnum.Sunday )
 				{
@@ -121,7 +121,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				// Saturday header.
 				dayOfWeek = control.CalendarInfo.DaysOfWeek.GetNextVisibleDay( dayOfWeek.DayOfTheWeek );
 
-				if ( control.InternalGetWeekendDisplayStyle() == WeekendDisplayStyle.Compress )
+				if ( control.InternalGetWeekendDisplayStyle() == WeekendDisplayStyleEnum.Compressed )
 				{
 					if ( dayOfWeek.DayOfTheWeek == DayOfWeekEnum.Sunday )
 					{

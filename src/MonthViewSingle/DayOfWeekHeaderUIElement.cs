@@ -246,7 +246,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
 			// A compressed Saturday header always shows the joint Saturday/Sunday text, whatever
 			// the display style.
-			if ( control.InternalGetWeekendDisplayStyle() == WeekendDisplayStyle.Compress &&
+			if ( control.InternalGetWeekendDisplayStyle() == WeekendDisplayStyleEnum.Compressed &&
 				this.DayOfWeek.DayOfTheWeek == DayOfWeekEnum.Saturday )
 				return GetCompressedDisplayString();
 
@@ -335,7 +335,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			UltraMonthViewSingle control = (UltraMonthViewSingle)this.Control;
 
 			// Repeats the caller's test, so any other caller gets an empty string.
-			if ( control.InternalGetWeekendDisplayStyle() == WeekendDisplayStyle.Compress &&
+			if ( control.InternalGetWeekendDisplayStyle() == WeekendDisplayStyleEnum.Compressed &&
 				this.DayOfWeek.DayOfTheWeek == DayOfWeekEnum.Saturday )
 			{
 				string s = control.CalendarInfo.DaysOfWeek[DayOfWeekEnum.Saturday].ShortDescriptionResolved;

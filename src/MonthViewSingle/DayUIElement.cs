@@ -768,9 +768,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 		private bool IsCompressedSaturday()
 		{
 			Infragistics.Win.UltraWinSchedule.UltraMonthViewSingle monthView = ( Infragistics.Win.UltraWinSchedule.UltraMonthViewSingle )this.Control;
-			if (monthView.InternalGetWeekendDisplayStyle() == WeekendDisplayStyle.Compressed)
+			if (monthView.InternalGetWeekendDisplayStyle() == WeekendDisplayStyleEnum.Compressed)
 			{
-				if (this.Date.DayOfWeek == DayOfWeek.Saturday)
+				if (this.Date.DayOfWeek == System.DayOfWeek.Saturday)
 				{
 					return true;
 				}
@@ -780,9 +780,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 		private bool IsCompressedSunday()
 		{
 			Infragistics.Win.UltraWinSchedule.UltraMonthViewSingle monthView = ( Infragistics.Win.UltraWinSchedule.UltraMonthViewSingle )this.Control;
-			if (monthView.InternalGetWeekendDisplayStyle() == WeekendDisplayStyle.Compressed)
+			if (monthView.InternalGetWeekendDisplayStyle() == WeekendDisplayStyleEnum.Compressed)
 			{
-				if (this.Date.DayOfWeek == DayOfWeek.Sunday)
+				if (this.Date.DayOfWeek == System.DayOfWeek.Sunday)
 				{
 					return true;
 				}

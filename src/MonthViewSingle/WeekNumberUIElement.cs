@@ -61,7 +61,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
                 // When the week number border style is None, no sides are drawn and the merge
                 // logic is skipped.
                 if (this.BorderStyle == UIElementBorderStyle.None)
-                    return Border3DSide.None;
+                    return 0;
 
                 return this.GetBorderSides();
 			}

@@ -263,7 +263,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
                         
 							// Once space has run out, a later activity that covers Sunday only
 							// gets a marker there and takes no bar.
-							if ( date.DayOfWeek ==  DayOfWeek.Sunday )
+							if ( date.DayOfWeek ==  System.DayOfWeek.Sunday )
 							{
 								if ( dayDate >= startTrim && dayDate <= endTrim )
 								{
@@ -282,7 +282,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 							if ( isWeekendCompressed && control.IsWeekendDay( dayElement.Date ) )
 							{
 								// The second day of the weekend invokes this.
-								if ( dayElement.Date.DayOfWeek == DayOfWeek.Saturday )
+								if ( dayElement.Date.DayOfWeek == System.DayOfWeek.Saturday )
 								{
 									// We need to see if there was an activity in the previous day.
 									if ( activityRect.Bottom > dayElement.Rect.Bottom - borderSize )
@@ -633,7 +633,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 					// Division issues on odd heights w/ r.heights being half a pixel.
 					height = this.RectInsideBorders.Height / 2;
 				
-					if ( helperDate.DayOfWeek == DayOfWeek.Saturday )
+					if ( helperDate.DayOfWeek == System.DayOfWeek.Saturday )
 					{	
 						// Reset the top.  3 situations here:
 						// 1. First/only day ui ele in the week is a Saturday.  In this case this one
@@ -651,7 +651,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
 					// Not else-if: after Saturday the helper date moves on, so the same column
 					// also gets Sunday in its lower half.
-					if ( helperDate.DayOfWeek == DayOfWeek.Sunday )
+					if ( helperDate.DayOfWeek == System.DayOfWeek.Sunday )
 					{
 						top = this.RectInsideBorders.Top + height;
 

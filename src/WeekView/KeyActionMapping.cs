@@ -37,7 +37,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 		/// <seealso cref="KeyActionMapping.StateRequired"/>
 		/// <seealso cref="KeyActionMapping.SpecialKeysDisallowed"/>
 		/// <seealso cref="KeyActionMapping.SpecialKeysRequired"/>
-        public UltraWeekViewAction ActionCode 
+        public new UltraWeekViewAction ActionCode 
 		{
 			// The action is stored in the base as a general value and cast back to this control's
 			// action enumeration.
@@ -63,7 +63,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 		/// <seealso cref="KeyActionMapping.StateRequired"/>
 		/// <seealso cref="KeyActionMapping.SpecialKeysDisallowed"/>
 		/// <seealso cref="KeyActionMapping.SpecialKeysRequired"/>
-        public UltraWeekViewState StateDisallowed
+        public new UltraWeekViewState StateDisallowed
 		{
 			// The state is stored in the base as a long and narrowed through int. Any bits above
 			// the low 32 are lost.
@@ -83,7 +83,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 		/// <seealso cref="KeyActionMapping.StateDisallowed"/>
 		/// <seealso cref="KeyActionMapping.SpecialKeysDisallowed"/>
 		/// <seealso cref="KeyActionMapping.SpecialKeysRequired"/>
-        public UltraWeekViewState StateRequired
+        public new UltraWeekViewState StateRequired
 		{
 			get { return (UltraWeekViewState)(int)base.StateRequired; }
 			set { base.StateRequired = (long)((int)value); }

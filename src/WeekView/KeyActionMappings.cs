@@ -159,7 +159,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 		/// </summary>
 		/// <param name="index">The index of <see cref="KeyActionMapping"/> to retrieve.</param>
 		/// <returns><see cref="KeyActionMapping"/> in the collection at the specified index.</returns>
-		public KeyActionMapping this[int index] 
+		public new KeyActionMapping this[int index] 
 		{
 			// Loading is deferred, so every accessor first makes sure the defaults are in place.
 			// Without this, indexing a fresh collection could see an empty list.
@@ -311,7 +311,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 			/// <remarks>
 			/// <p class="body">Note that member could not be used from Visual Basic because it has return type which is not compatible with Visual Basic standards. Instead you could use <see cref="Infragistics.Shared.DisposableObjectEnumeratorBase.Current"/> property.</p>
 			/// </remarks>
-			public KeyActionMapping Current 
+			public new KeyActionMapping Current 
 			{
 				get 
 				{

@@ -203,7 +203,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 						// bottom half row. Also, we must reset the compressed day flag if sunday
 						// was to be compressed for the day to the right of the row because it
 						// is time to set this flag to show that that day should take up the entire row
-						if (date.DayOfWeek == DayOfWeek.Saturday)
+						if (date.DayOfWeek == System.DayOfWeek.Saturday)
 						{
 							// Saturday takes the top half of the cell. compressedDay is set so
 							// that col-- keeps the following day, Sunday, in this same cell.
@@ -211,7 +211,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 							dayElementSize = DaySizeAndPositionInfo.TopHalfOfRow;
 							compressedDay = true;
 						}
-						else if (date.DayOfWeek == DayOfWeek.Sunday)
+						else if (date.DayOfWeek == System.DayOfWeek.Sunday)
 						{
 							// Sunday moves down by half the cell height. For example, a cell
 							// height of 101 gives a top half of 50 and a Sunday y-offset of 50.
@@ -222,7 +222,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 							compressedDay = false;
 
 							// Cache the day
-							this.compressedDayOfWeek = (short)DayOfWeek.Sunday;
+							this.compressedDayOfWeek = (short)System.DayOfWeek.Sunday;
 						}
 					}
 					else if (compressWeekendDays && row == this.numRows - 1 && col == this.numCols - 1)

@@ -45,7 +45,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		private UIElementBorderStyle borderStyle = UIElementBorderStyle.Solid;
 		private TimeDisplayStyleEnum timeDisplayStyle = TimeDisplayStyleEnum.UseSystemSetting;
-		private bool appointmentEndTimeVisible = true;
+		private bool appointmentEndTimeVisible = false;
 		private ActivityDisplayStyleEnum activityDisplayStyle = ActivityDisplayStyleEnum.All;
 		private DayDisplayStyleEnum dayDisplayStyle = DayDisplayStyleEnum.AlwaysNumeric;
 		private bool scrollbarVisible = true;

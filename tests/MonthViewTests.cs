@@ -589,7 +589,8 @@ namespace UltraWinSchedule.Tests
 			this.form.Controls.Remove(this.view);
 			this.view.CreateControl();
 
-			this.view.Hover(this.AppointmentPoint(this.dentist));
+			Point subject = Center(this.All<SingleDayAppointmentSubjectUIElement>().First(e => e.Parent == this.All<SingleDayAppointmentUIElement>().First(a => a.Appointment == this.dentist)));
+			this.view.Hover(subject);
 			Assert.Equal(UltraScheduleControlBase.GetAppointmentToolTipText(this.dentist), this.view.toolTip.ToolTipText);
 			Assert.Contains("Dentist", this.view.toolTip.ToolTipText);
 
@@ -597,7 +598,7 @@ namespace UltraWinSchedule.Tests
 			Assert.Equal("Call mom", this.view.toolTip.ToolTipText);
 
 			this.view.ShouldDisplayAppointmentTooltips = false;
-			this.view.Hover(this.AppointmentPoint(this.dentist));
+			this.view.Hover(subject);
 			Assert.Equal("Call mom", this.view.toolTip.ToolTipText);
 		}
 

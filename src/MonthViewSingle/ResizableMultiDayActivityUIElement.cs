@@ -119,45 +119,6 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 		}
 
 		/// <summary>
-		/// Shows the appointment's tooltip, unless an activity is being edited or dragged, the
-		/// form is not active or the control's tooltips are off.
-		/// </summary>
-		protected override void OnMouseEnter()
-		{
-			Appointment appointment = this.ActivityAppointment;
-			UltraMonthViewSingleBase control = this.Control as UltraMonthViewSingleBase;
-
-			if ( appointment != null && control != null && control.toolTip != null )
-			{
-				Form parentForm = control.FindForm();
-				if ( !control.IsInEditMode && !control.isDraggingActivity && control.ShouldDisplayAppointmentTooltips &&
-					( parentForm == null || Form.ActiveForm == parentForm ) )
-				{
-					control.toolTip.ToolTipText = UltraScheduleControlBase.GetAppointmentToolTipText( appointment );
-
-					// Anchored to the activity, 152 pixels wide, as the other activity tooltips.
-					Rectangle rect = this.Rect;
-					Point location = control.PointToScreen( rect.Location );
-					control.toolTip.Show( new Rectangle( location.X, location.Y, 152, rect.Height ) );
-				}
-			}
-
-			base.OnMouseEnter();
-		}
-
-		/// <summary>
-		/// Hides the tooltip.
-		/// </summary>
-		protected override void OnMouseLeave()
-		{
-			UltraMonthViewSingleBase control = this.Control as UltraMonthViewSingleBase;
-			if ( control != null && control.toolTip != null )
-				control.toolTip.Hide();
-
-			base.OnMouseLeave();
-		}
-
-		/// <summary>
 		/// A press on an edge starts a resize; a press elsewhere selects the appointment and starts
 		/// dragging it to another day.
 		/// </summary>

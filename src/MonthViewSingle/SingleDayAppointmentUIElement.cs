@@ -149,6 +149,17 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
 		private void BuildMonthViewSingleAppt()
 		{
+			// A timed appointment shows its time range, then its subject.
+			if ( false == this.Appointment.AllDayEvent )
+			{
+				SingleDayAppointmentTimeRangeUIElement timeRangeElement = new SingleDayAppointmentTimeRangeUIElement( this );
+				SingleDayAppointmentSubjectUIElement subjectElement = new SingleDayAppointmentSubjectUIElement( this );
+				subjectElement.Rect = new Rectangle( timeRangeElement.Rect.Right, RectInsideBorders.Y, RectInsideBorders.Right - timeRangeElement.Rect.Right, RectInsideBorders.Height );
+				this.ChildElements.Add( timeRangeElement );
+				this.ChildElements.Add( subjectElement );
+				return;
+			}
+
 			Image appointamentTypeImage = this.Appointment.calendarTypeImage;
 
 			int left = RectInsideBorders.X;

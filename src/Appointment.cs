@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,16 +8,218 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinSchedule
 {
+	#region ActivityBase
+
+	/// <summary>
+	/// What appointments, holidays and notes share: the calendar they belong to, whether they are
+	/// shown, and their selection.
+	/// </summary>
+	public abstract class ActivityBase : SubObjectBase, ISelectableItem
+	{
+		#region Member Variables
+
+		private UltraCalendarInfo calendarInfo;
+		private bool visible = true;
+		private bool selected;
+
+		#endregion Member Variables
+
+		#region Constructor
+
+		internal ActivityBase(UltraCalendarInfo calendarInfo)
+		{
+			this.calendarInfo = calendarInfo;
+		}
+
+		#endregion Constructor
+
+		#region Selected
+
+		/// <summary>
+		/// Gets/sets whether the activity is selected. Setting it adds the activity to (or removes
+		/// it from) the calendar's selected collection of its kind.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public bool Selected
+		{
+			get { return this.selected; }
+			set
+			{
+				if (value == this.selected || this.calendarInfo == null)
+					return;
+
+				if (value)
+					this.SelectedCollection.Add(this);
+				else
+					this.SelectedCollection.Remove(this);
+			}
+		}
+
+		#endregion Selected
+
+		#region Internal Members
+
+		/// <summary>
+		/// The calendar the activity belongs to (null once removed).
+		/// </summary>
+		internal UltraCalendarInfo CalendarInfo
+		{
+			get { return this.calendarInfo; }
+			set { this.calendarInfo = value; }
+		}
+
+		/// <summary>
+		/// The calendar's selected collection for this kind of activity.
+		/// </summary>
+		internal abstract SelectedActivitiesCollectionBase SelectedCollection { get; }
+
+		/// <summary>
+		/// Sets the selected flag; called by the selected collections only.
+		/// </summary>
+		internal void SetSelected(bool value)
+		{
+			this.selected = value;
+		}
+
+		/// <summary>
+		/// Whether the activity is shown; each kind exposes it as its Visible property.
+		/// </summary>
+		internal bool IsVisible
+		{
+			get { return this.visible; }
+			set { this.SetValue(ref this.visible, value, PropertyIds.Visible); }
+		}
+
+		/// <summary>
+		/// Whether the activity can be dragged; false unless a kind says otherwise.
+		/// </summary>
+		internal virtual bool IsDraggable
+		{
+			get { return false; }
+		}
+
+		/// <summary>
+		/// Sets the field to the value and raises the change notification for the property,
+		/// unless the value is the same.
+		/// </summary>
+		internal void SetValue<T>(ref T field, T value, PropertyIds propId)
+		{
+			if (EqualityComparer<T>.Default.Equals(value, field))
+				return;
+
+			field = value;
+			this.NotifyPropChange(propId);
+		}
+
+		#endregion Internal Members
+
+		#region ISelectableItem Members
+
+		bool ISelectableItem.IsSelectable
+		{
+			get { return this.visible; }
+		}
+
+		bool ISelectableItem.IsTabStop
+		{
+			get { return true; }
+		}
+
+		bool ISelectableItem.IsDraggable
+		{
+			get { return this.IsDraggable; }
+		}
+
+		bool ISelectableItem.IsSelected
+		{
+			get { return this.selected; }
+		}
+
+		#endregion ISelectableItem Members
+	}
+
+	#endregion ActivityBase
+
+	#region ActivitiesCollectionBase
+
+	/// <summary>
+	/// The activities of one kind of an <see cref="UltraCalendarInfo"/>.
+	/// </summary>
+	public abstract class ActivitiesCollectionBase<T> : SubObjectsCollectionBase where T : ActivityBase
+	{
+		private UltraCalendarInfo calendarInfo;
+		private PropertyIds propId;
+
+		internal ActivitiesCollectionBase(UltraCalendarInfo calendarInfo, PropertyIds propId)
+		{
+			this.calendarInfo = calendarInfo;
+			this.propId = propId;
+		}
+
+		/// <summary>
+		/// Returns false: activities can be added and removed.
+		/// </summary>
+		public override bool IsReadOnly
+		{
+			get { return false; }
+		}
+
+		/// <summary>
+		/// The activity at the specified index.
+		/// </summary>
+		public T this[int index]
+		{
+			get { return (T)this.GetItem(index); }
+		}
+
+		/// <summary>
+		/// Removes the activity (and its selection).
+		/// </summary>
+		/// <param name="activity">The activity to remove.</param>
+		public void Remove(T activity)
+		{
+			if (activity == null || activity.CalendarInfo != this.calendarInfo)
+				return;
+
+			activity.Selected = false;
+			activity.SubObjectPropChanged -= this.SubObjectPropChangeHandler;
+			this.InternalRemove(activity);
+			activity.CalendarInfo = null;
+			this.NotifyPropChange(this.propId);
+		}
+
+		/// <summary>
+		/// The calendar the activities belong to.
+		/// </summary>
+		internal UltraCalendarInfo CalendarInfo
+		{
+			get { return this.calendarInfo; }
+		}
+
+		/// <summary>
+		/// Adds the new activity and returns it.
+		/// </summary>
+		internal T AddActivity(T activity)
+		{
+			activity.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+			this.InternalAdd(activity);
+			this.NotifyPropChange(this.propId);
+			return activity;
+		}
+	}
+
+	#endregion ActivitiesCollectionBase
+
 	#region Appointment
 
 	/// <summary>
 	/// An appointment of an <see cref="UltraCalendarInfo"/>: a span of time with a subject.
 	/// </summary>
-	public class Appointment : SubObjectBase, ISelectableItem
+	public class Appointment : ActivityBase
 	{
 		#region Member Variables
 
-		private UltraCalendarInfo calendarInfo;
 		private DateTime startDateTime;
 		private DateTime endDateTime;
 		private string subject = string.Empty;
@@ -25,8 +228,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		private bool allDayEvent;
 		private Color barColor = Color.Blue;
 		private bool locked;
-		private bool visible = true;
-		private bool selected;
 
 		private static Image typeImage;
 		private static Image detailsImage;
@@ -36,8 +237,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		#region Constructor
 
 		internal Appointment(UltraCalendarInfo calendarInfo, DateTime startDateTime, DateTime endDateTime, string subject)
+			: base(calendarInfo)
 		{
-			this.calendarInfo = calendarInfo;
 			this.startDateTime = startDateTime;
 			this.endDateTime = endDateTime;
 			this.subject = subject == null ? string.Empty : subject;
@@ -53,14 +254,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public DateTime StartDateTime
 		{
 			get { return this.startDateTime; }
-			set
-			{
-				if (value == this.startDateTime)
-					return;
-
-				this.startDateTime = value;
-				this.NotifyPropChange(PropertyIds.StartDateTime);
-			}
+			set { this.SetValue(ref this.startDateTime, value, PropertyIds.StartDateTime); }
 		}
 
 		/// <summary>
@@ -69,14 +263,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public DateTime EndDateTime
 		{
 			get { return this.endDateTime; }
-			set
-			{
-				if (value == this.endDateTime)
-					return;
-
-				this.endDateTime = value;
-				this.NotifyPropChange(PropertyIds.EndDateTime);
-			}
+			set { this.SetValue(ref this.endDateTime, value, PropertyIds.EndDateTime); }
 		}
 
 		/// <summary>
@@ -85,17 +272,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public string Subject
 		{
 			get { return this.subject; }
-			set
-			{
-				if (value == null)
-					value = string.Empty;
-
-				if (value == this.subject)
-					return;
-
-				this.subject = value;
-				this.NotifyPropChange(PropertyIds.Subject);
-			}
+			set { this.SetValue(ref this.subject, value == null ? string.Empty : value, PropertyIds.Subject); }
 		}
 
 		/// <summary>
@@ -104,17 +281,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public string Location
 		{
 			get { return this.location; }
-			set
-			{
-				if (value == null)
-					value = string.Empty;
-
-				if (value == this.location)
-					return;
-
-				this.location = value;
-				this.NotifyPropChange(PropertyIds.Location);
-			}
+			set { this.SetValue(ref this.location, value == null ? string.Empty : value, PropertyIds.Location); }
 		}
 
 		/// <summary>
@@ -123,17 +290,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public string Description
 		{
 			get { return this.description; }
-			set
-			{
-				if (value == null)
-					value = string.Empty;
-
-				if (value == this.description)
-					return;
-
-				this.description = value;
-				this.NotifyPropChange(PropertyIds.Description);
-			}
+			set { this.SetValue(ref this.description, value == null ? string.Empty : value, PropertyIds.Description); }
 		}
 
 		/// <summary>
@@ -142,14 +299,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public bool AllDayEvent
 		{
 			get { return this.allDayEvent; }
-			set
-			{
-				if (value == this.allDayEvent)
-					return;
-
-				this.allDayEvent = value;
-				this.NotifyPropChange(PropertyIds.AllDayEvent);
-			}
+			set { this.SetValue(ref this.allDayEvent, value, PropertyIds.AllDayEvent); }
 		}
 
 		/// <summary>
@@ -158,14 +308,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public Color BarColor
 		{
 			get { return this.barColor; }
-			set
-			{
-				if (value == this.barColor)
-					return;
-
-				this.barColor = value;
-				this.NotifyPropChange(PropertyIds.BarColor);
-			}
+			set { this.SetValue(ref this.barColor, value, PropertyIds.BarColor); }
 		}
 
 		/// <summary>
@@ -174,14 +317,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public bool Locked
 		{
 			get { return this.locked; }
-			set
-			{
-				if (value == this.locked)
-					return;
-
-				this.locked = value;
-				this.NotifyPropChange(PropertyIds.Locked);
-			}
+			set { this.SetValue(ref this.locked, value, PropertyIds.Locked); }
 		}
 
 		/// <summary>
@@ -189,36 +325,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public bool Visible
 		{
-			get { return this.visible; }
-			set
-			{
-				if (value == this.visible)
-					return;
-
-				this.visible = value;
-				this.NotifyPropChange(PropertyIds.Visible);
-			}
-		}
-
-		/// <summary>
-		/// Gets/sets whether the appointment is selected. Setting it adds the appointment to (or
-		/// removes it from) the calendar's <see cref="UltraCalendarInfo.SelectedAppointments"/>.
-		/// </summary>
-		[Browsable(false)]
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public bool Selected
-		{
-			get { return this.selected; }
-			set
-			{
-				if (value == this.selected || this.calendarInfo == null)
-					return;
-
-				if (value)
-					this.calendarInfo.SelectedAppointments.Add(this);
-				else
-					this.calendarInfo.SelectedAppointments.Remove(this);
-			}
+			get { return this.IsVisible; }
+			set { this.IsVisible = value; }
 		}
 
 		#endregion Public Properties
@@ -244,20 +352,19 @@ namespace Infragistics.Win.UltraWinSchedule
 		#region Internal Members
 
 		/// <summary>
-		/// The calendar the appointment belongs to (null once removed).
+		/// The calendar's selected appointments.
 		/// </summary>
-		internal UltraCalendarInfo CalendarInfo
+		internal override SelectedActivitiesCollectionBase SelectedCollection
 		{
-			get { return this.calendarInfo; }
-			set { this.calendarInfo = value; }
+			get { return this.CalendarInfo.SelectedAppointments; }
 		}
 
 		/// <summary>
-		/// Sets the selected flag; called by the selected appointments collection only.
+		/// A locked appointment is not dragged.
 		/// </summary>
-		internal void SetSelected(bool value)
+		internal override bool IsDraggable
 		{
-			this.selected = value;
+			get { return !this.locked; }
 		}
 
 		/// <summary>
@@ -410,30 +517,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		#endregion Images
-
-		#region ISelectableItem Members
-
-		bool ISelectableItem.IsSelectable
-		{
-			get { return this.visible; }
-		}
-
-		bool ISelectableItem.IsTabStop
-		{
-			get { return true; }
-		}
-
-		bool ISelectableItem.IsDraggable
-		{
-			get { return !this.locked; }
-		}
-
-		bool ISelectableItem.IsSelected
-		{
-			get { return this.selected; }
-		}
-
-		#endregion ISelectableItem Members
 	}
 
 	#endregion Appointment
@@ -443,37 +526,11 @@ namespace Infragistics.Win.UltraWinSchedule
 	/// <summary>
 	/// The appointments of an <see cref="UltraCalendarInfo"/>.
 	/// </summary>
-	public class AppointmentsCollection : SubObjectsCollectionBase
+	public class AppointmentsCollection : ActivitiesCollectionBase<Appointment>
 	{
-		private UltraCalendarInfo calendarInfo;
-
 		internal AppointmentsCollection(UltraCalendarInfo calendarInfo)
+			: base(calendarInfo, PropertyIds.Appointments)
 		{
-			this.calendarInfo = calendarInfo;
-		}
-
-		/// <summary>
-		/// Gets the number used when initializing internal buffers.
-		/// </summary>
-		protected override int InitialCapacity
-		{
-			get { return 10; }
-		}
-
-		/// <summary>
-		/// Returns false: appointments can be added and removed.
-		/// </summary>
-		public override bool IsReadOnly
-		{
-			get { return false; }
-		}
-
-		/// <summary>
-		/// The appointment at the specified index.
-		/// </summary>
-		public Appointment this[int index]
-		{
-			get { return (Appointment)this.GetItem(index); }
 		}
 
 		/// <summary>
@@ -485,27 +542,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <returns>The new appointment.</returns>
 		public Appointment Add(DateTime startDateTime, DateTime endDateTime, string subject)
 		{
-			Appointment appointment = new Appointment(this.calendarInfo, startDateTime, endDateTime, subject);
-			appointment.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-			this.InternalAdd(appointment);
-			this.NotifyPropChange(PropertyIds.Appointments);
-			return appointment;
-		}
-
-		/// <summary>
-		/// Removes the appointment (and its selection).
-		/// </summary>
-		/// <param name="appointment">The appointment to remove.</param>
-		public void Remove(Appointment appointment)
-		{
-			if (appointment == null || appointment.CalendarInfo != this.calendarInfo)
-				return;
-
-			appointment.Selected = false;
-			appointment.SubObjectPropChanged -= this.SubObjectPropChangeHandler;
-			this.InternalRemove(appointment);
-			appointment.CalendarInfo = null;
-			this.NotifyPropChange(PropertyIds.Appointments);
+			return this.AddActivity(new Appointment(this.CalendarInfo, startDateTime, endDateTime, subject));
 		}
 
 		/// <summary>
@@ -550,12 +587,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			if (calendarInfo == null)
 				return;
 
-			if (endDateTime < startDateTime)
-			{
-				DateTime temp = startDateTime;
-				startDateTime = endDateTime;
-				endDateTime = temp;
-			}
+			DateRange.Order(ref startDateTime, ref endDateTime);
 
 			AppointmentsCollection appointments = calendarInfo.Appointments;
 			for (int i = 0; i < appointments.Count; i++)
@@ -567,14 +599,6 @@ namespace Infragistics.Win.UltraWinSchedule
 				if (Overlaps(appointment.StartDateTime, appointment.EndDateTime, startDateTime, endDateTime))
 					this.InternalAdd(appointment);
 			}
-		}
-
-		/// <summary>
-		/// Gets the number used when initializing internal buffers.
-		/// </summary>
-		protected override int InitialCapacity
-		{
-			get { return 5; }
 		}
 
 		/// <summary>

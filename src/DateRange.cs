@@ -36,6 +36,19 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			get { return this.endDate; }
 		}
+
+		/// <summary>
+		/// Swaps start and end when end comes first.
+		/// </summary>
+		internal static void Order(ref DateTime start, ref DateTime end)
+		{
+			if (end < start)
+			{
+				DateTime temp = start;
+				start = end;
+				end = temp;
+			}
+		}
 	}
 
 	#endregion DateRange
@@ -48,11 +61,8 @@ namespace Infragistics.Win.UltraWinSchedule
 	/// </summary>
 	public class DateRangesCollection : SubObjectsCollectionBase
 	{
-		private UltraCalendarInfo calendarInfo;
-
-		internal DateRangesCollection(UltraCalendarInfo calendarInfo)
+		internal DateRangesCollection()
 		{
-			this.calendarInfo = calendarInfo;
 		}
 
 		/// <summary>
@@ -89,12 +99,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			DateTime start = startDate.Date;
 			DateTime end = endDate.Date;
-			if (end < start)
-			{
-				DateTime temp = start;
-				start = end;
-				end = temp;
-			}
+			DateRange.Order(ref start, ref end);
 
 			// Join every range that overlaps or meets the new one, keep the others.
 			List<DateRange> ranges = new List<DateRange>();

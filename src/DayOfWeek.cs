@@ -44,7 +44,6 @@ namespace Infragistics.Win.UltraWinSchedule
 	{
 		#region Member Variables
 
-		private UltraCalendarInfo calendarInfo;
 		private DayOfWeekEnum dayOfTheWeek;
 		private bool visible = true;
 		private bool enabled = true;
@@ -56,9 +55,8 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		#region Constructor
 
-		internal DayOfWeek(UltraCalendarInfo calendarInfo, DayOfWeekEnum dayOfTheWeek)
+		internal DayOfWeek(DayOfWeekEnum dayOfTheWeek)
 		{
-			this.calendarInfo = calendarInfo;
 			this.dayOfTheWeek = dayOfTheWeek;
 			this.isWorkDay = dayOfTheWeek != DayOfWeekEnum.Saturday && dayOfTheWeek != DayOfWeekEnum.Sunday;
 		}
@@ -81,7 +79,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		public bool Visible
 		{
 			get { return this.visible; }
-			internal set { this.SetValue(ref this.visible, value); }
 		}
 
 		/// <summary>
@@ -90,7 +87,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		public bool Enabled
 		{
 			get { return this.enabled; }
-			internal set { this.SetValue(ref this.enabled, value); }
 		}
 
 		/// <summary>
@@ -99,7 +95,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		public bool IsWorkDay
 		{
 			get { return this.isWorkDay; }
-			internal set { this.SetValue(ref this.isWorkDay, value); }
 		}
 
 		/// <summary>
@@ -108,14 +103,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		public DateTime WorkDayStartTime
 		{
 			get { return this.workDayStartTime; }
-			internal set
-			{
-				if (value == this.workDayStartTime)
-					return;
-
-				this.workDayStartTime = value;
-				this.calendarInfo.NotifyChanged();
-			}
 		}
 
 		/// <summary>
@@ -124,14 +111,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		public DateTime WorkDayEndTime
 		{
 			get { return this.workDayEndTime; }
-			internal set
-			{
-				if (value == this.workDayEndTime)
-					return;
-
-				this.workDayEndTime = value;
-				this.calendarInfo.NotifyChanged();
-			}
 		}
 
 		/// <summary>
@@ -151,19 +130,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		#endregion Properties
-
-		#region SetValue
-
-		private void SetValue(ref bool field, bool value)
-		{
-			if (value == field)
-				return;
-
-			field = value;
-			this.calendarInfo.NotifyChanged();
-		}
-
-		#endregion SetValue
 	}
 
 	#endregion DayOfWeek
@@ -177,10 +143,10 @@ namespace Infragistics.Win.UltraWinSchedule
 	{
 		private DayOfWeek[] days = new DayOfWeek[7];
 
-		internal DaysOfWeekCollection(UltraCalendarInfo calendarInfo)
+		internal DaysOfWeekCollection()
 		{
 			for (int i = 0; i < this.days.Length; i++)
-				this.days[i] = new DayOfWeek(calendarInfo, (DayOfWeekEnum)i);
+				this.days[i] = new DayOfWeek((DayOfWeekEnum)i);
 		}
 
 		/// <summary>

@@ -1,7 +1,4 @@
 using System;
-using System.ComponentModel;
-
-using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinSchedule
 {
@@ -10,24 +7,21 @@ namespace Infragistics.Win.UltraWinSchedule
 	/// <summary>
 	/// A holiday of an <see cref="UltraCalendarInfo"/>: one or more whole days with a name.
 	/// </summary>
-	public class Holiday : SubObjectBase, ISelectableItem
+	public class Holiday : ActivityBase
 	{
 		#region Member Variables
 
-		private UltraCalendarInfo calendarInfo;
 		private DateTime startDate;
 		private DateTime endDate;
 		private string name = string.Empty;
-		private bool visible = true;
-		private bool selected;
 
 		#endregion Member Variables
 
 		#region Constructor
 
 		internal Holiday(UltraCalendarInfo calendarInfo, DateTime startDate, DateTime endDate, string name)
+			: base(calendarInfo)
 		{
-			this.calendarInfo = calendarInfo;
 			this.startDate = startDate.Date;
 			this.endDate = endDate.Date;
 			this.name = name == null ? string.Empty : name;
@@ -43,17 +37,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public string Name
 		{
 			get { return this.name; }
-			set
-			{
-				if (value == null)
-					value = string.Empty;
-
-				if (value == this.name)
-					return;
-
-				this.name = value;
-				this.NotifyPropChange(PropertyIds.Name);
-			}
+			set { this.SetValue(ref this.name, value == null ? string.Empty : value, PropertyIds.Name); }
 		}
 
 		/// <summary>
@@ -62,14 +46,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public DateTime StartDate
 		{
 			get { return this.startDate; }
-			set
-			{
-				if (value.Date == this.startDate)
-					return;
-
-				this.startDate = value.Date;
-				this.NotifyPropChange(PropertyIds.StartDate);
-			}
+			set { this.SetValue(ref this.startDate, value.Date, PropertyIds.StartDate); }
 		}
 
 		/// <summary>
@@ -78,14 +55,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public DateTime EndDate
 		{
 			get { return this.endDate; }
-			set
-			{
-				if (value.Date == this.endDate)
-					return;
-
-				this.endDate = value.Date;
-				this.NotifyPropChange(PropertyIds.EndDate);
-			}
+			set { this.SetValue(ref this.endDate, value.Date, PropertyIds.EndDate); }
 		}
 
 		/// <summary>
@@ -93,36 +63,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public bool Visible
 		{
-			get { return this.visible; }
-			set
-			{
-				if (value == this.visible)
-					return;
-
-				this.visible = value;
-				this.NotifyPropChange(PropertyIds.Visible);
-			}
-		}
-
-		/// <summary>
-		/// Gets/sets whether the holiday is selected. Setting it adds the holiday to (or removes it
-		/// from) the calendar's <see cref="UltraCalendarInfo.SelectedHolidays"/>.
-		/// </summary>
-		[Browsable(false)]
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public bool Selected
-		{
-			get { return this.selected; }
-			set
-			{
-				if (value == this.selected || this.calendarInfo == null)
-					return;
-
-				if (value)
-					this.calendarInfo.SelectedHolidays.Add(this);
-				else
-					this.calendarInfo.SelectedHolidays.Remove(this);
-			}
+			get { return this.IsVisible; }
+			set { this.IsVisible = value; }
 		}
 
 		#endregion Public Properties
@@ -130,20 +72,11 @@ namespace Infragistics.Win.UltraWinSchedule
 		#region Internal Members
 
 		/// <summary>
-		/// The calendar the holiday belongs to (null once removed).
+		/// The calendar's selected holidays.
 		/// </summary>
-		internal UltraCalendarInfo CalendarInfo
+		internal override SelectedActivitiesCollectionBase SelectedCollection
 		{
-			get { return this.calendarInfo; }
-			set { this.calendarInfo = value; }
-		}
-
-		/// <summary>
-		/// Sets the selected flag; called by the selected holidays collection only.
-		/// </summary>
-		internal void SetSelected(bool value)
-		{
-			this.selected = value;
+			get { return this.CalendarInfo.SelectedHolidays; }
 		}
 
 		/// <summary>
@@ -157,30 +90,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		#endregion Internal Members
-
-		#region ISelectableItem Members
-
-		bool ISelectableItem.IsSelectable
-		{
-			get { return this.visible; }
-		}
-
-		bool ISelectableItem.IsTabStop
-		{
-			get { return true; }
-		}
-
-		bool ISelectableItem.IsDraggable
-		{
-			get { return false; }
-		}
-
-		bool ISelectableItem.IsSelected
-		{
-			get { return this.selected; }
-		}
-
-		#endregion ISelectableItem Members
 	}
 
 	#endregion Holiday
@@ -190,37 +99,11 @@ namespace Infragistics.Win.UltraWinSchedule
 	/// <summary>
 	/// The holidays of an <see cref="UltraCalendarInfo"/>.
 	/// </summary>
-	public class HolidaysCollection : SubObjectsCollectionBase
+	public class HolidaysCollection : ActivitiesCollectionBase<Holiday>
 	{
-		private UltraCalendarInfo calendarInfo;
-
 		internal HolidaysCollection(UltraCalendarInfo calendarInfo)
+			: base(calendarInfo, PropertyIds.Holidays)
 		{
-			this.calendarInfo = calendarInfo;
-		}
-
-		/// <summary>
-		/// Gets the number used when initializing internal buffers.
-		/// </summary>
-		protected override int InitialCapacity
-		{
-			get { return 5; }
-		}
-
-		/// <summary>
-		/// Returns false: holidays can be added and removed.
-		/// </summary>
-		public override bool IsReadOnly
-		{
-			get { return false; }
-		}
-
-		/// <summary>
-		/// The holiday at the specified index.
-		/// </summary>
-		public Holiday this[int index]
-		{
-			get { return (Holiday)this.GetItem(index); }
 		}
 
 		/// <summary>
@@ -232,27 +115,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <returns>The new holiday.</returns>
 		public Holiday Add(DateTime startDate, DateTime endDate, string name)
 		{
-			Holiday holiday = new Holiday(this.calendarInfo, startDate, endDate, name);
-			holiday.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-			this.InternalAdd(holiday);
-			this.NotifyPropChange(PropertyIds.Holidays);
-			return holiday;
-		}
-
-		/// <summary>
-		/// Removes the holiday (and its selection).
-		/// </summary>
-		/// <param name="holiday">The holiday to remove.</param>
-		public void Remove(Holiday holiday)
-		{
-			if (holiday == null || holiday.CalendarInfo != this.calendarInfo)
-				return;
-
-			holiday.Selected = false;
-			holiday.SubObjectPropChanged -= this.SubObjectPropChangeHandler;
-			this.InternalRemove(holiday);
-			holiday.CalendarInfo = null;
-			this.NotifyPropChange(PropertyIds.Holidays);
+			return this.AddActivity(new Holiday(this.CalendarInfo, startDate, endDate, name));
 		}
 	}
 

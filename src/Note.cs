@@ -1,7 +1,4 @@
 using System;
-using System.ComponentModel;
-
-using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinSchedule
 {
@@ -10,23 +7,20 @@ namespace Infragistics.Win.UltraWinSchedule
 	/// <summary>
 	/// A note of an <see cref="UltraCalendarInfo"/>: a text attached to a date.
 	/// </summary>
-	public class Note : SubObjectBase, ISelectableItem
+	public class Note : ActivityBase
 	{
 		#region Member Variables
 
-		private UltraCalendarInfo calendarInfo;
 		private DateTime date;
 		private string description = string.Empty;
-		private bool visible = true;
-		private bool selected;
 
 		#endregion Member Variables
 
 		#region Constructor
 
 		internal Note(UltraCalendarInfo calendarInfo, DateTime date, string description)
+			: base(calendarInfo)
 		{
-			this.calendarInfo = calendarInfo;
 			this.date = date.Date;
 			this.description = description == null ? string.Empty : description;
 		}
@@ -41,17 +35,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public string Description
 		{
 			get { return this.description; }
-			set
-			{
-				if (value == null)
-					value = string.Empty;
-
-				if (value == this.description)
-					return;
-
-				this.description = value;
-				this.NotifyPropChange(PropertyIds.Description);
-			}
+			set { this.SetValue(ref this.description, value == null ? string.Empty : value, PropertyIds.Description); }
 		}
 
 		/// <summary>
@@ -67,28 +51,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public bool Visible
 		{
-			get { return this.visible; }
-		}
-
-		/// <summary>
-		/// Gets/sets whether the note is selected. Setting it adds the note to (or removes it from)
-		/// the calendar's <see cref="UltraCalendarInfo.SelectedNotes"/>.
-		/// </summary>
-		[Browsable(false)]
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public bool Selected
-		{
-			get { return this.selected; }
-			set
-			{
-				if (value == this.selected || this.calendarInfo == null)
-					return;
-
-				if (value)
-					this.calendarInfo.SelectedNotes.Add(this);
-				else
-					this.calendarInfo.SelectedNotes.Remove(this);
-			}
+			get { return this.IsVisible; }
 		}
 
 		#endregion Public Properties
@@ -96,47 +59,14 @@ namespace Infragistics.Win.UltraWinSchedule
 		#region Internal Members
 
 		/// <summary>
-		/// The calendar the note belongs to (null once removed).
+		/// The calendar's selected notes.
 		/// </summary>
-		internal UltraCalendarInfo CalendarInfo
+		internal override SelectedActivitiesCollectionBase SelectedCollection
 		{
-			get { return this.calendarInfo; }
-			set { this.calendarInfo = value; }
-		}
-
-		/// <summary>
-		/// Sets the selected flag; called by the selected notes collection only.
-		/// </summary>
-		internal void SetSelected(bool value)
-		{
-			this.selected = value;
+			get { return this.CalendarInfo.SelectedNotes; }
 		}
 
 		#endregion Internal Members
-
-		#region ISelectableItem Members
-
-		bool ISelectableItem.IsSelectable
-		{
-			get { return this.visible; }
-		}
-
-		bool ISelectableItem.IsTabStop
-		{
-			get { return true; }
-		}
-
-		bool ISelectableItem.IsDraggable
-		{
-			get { return false; }
-		}
-
-		bool ISelectableItem.IsSelected
-		{
-			get { return this.selected; }
-		}
-
-		#endregion ISelectableItem Members
 	}
 
 	#endregion Note
@@ -146,37 +76,11 @@ namespace Infragistics.Win.UltraWinSchedule
 	/// <summary>
 	/// The notes of an <see cref="UltraCalendarInfo"/>.
 	/// </summary>
-	public class NotesCollection : SubObjectsCollectionBase
+	public class NotesCollection : ActivitiesCollectionBase<Note>
 	{
-		private UltraCalendarInfo calendarInfo;
-
 		internal NotesCollection(UltraCalendarInfo calendarInfo)
+			: base(calendarInfo, PropertyIds.Notes)
 		{
-			this.calendarInfo = calendarInfo;
-		}
-
-		/// <summary>
-		/// Gets the number used when initializing internal buffers.
-		/// </summary>
-		protected override int InitialCapacity
-		{
-			get { return 5; }
-		}
-
-		/// <summary>
-		/// Returns false: notes can be added and removed.
-		/// </summary>
-		public override bool IsReadOnly
-		{
-			get { return false; }
-		}
-
-		/// <summary>
-		/// The note at the specified index.
-		/// </summary>
-		public Note this[int index]
-		{
-			get { return (Note)this.GetItem(index); }
 		}
 
 		/// <summary>
@@ -187,27 +91,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <returns>The new note.</returns>
 		public Note Add(DateTime date, string description)
 		{
-			Note note = new Note(this.calendarInfo, date, description);
-			note.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-			this.InternalAdd(note);
-			this.NotifyPropChange(PropertyIds.Notes);
-			return note;
-		}
-
-		/// <summary>
-		/// Removes the note (and its selection).
-		/// </summary>
-		/// <param name="note">The note to remove.</param>
-		public void Remove(Note note)
-		{
-			if (note == null || note.CalendarInfo != this.calendarInfo)
-				return;
-
-			note.Selected = false;
-			note.SubObjectPropChanged -= this.SubObjectPropChangeHandler;
-			this.InternalRemove(note);
-			note.CalendarInfo = null;
-			this.NotifyPropChange(PropertyIds.Notes);
+			return this.AddActivity(new Note(this.CalendarInfo, date, description));
 		}
 	}
 

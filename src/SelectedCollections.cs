@@ -4,28 +4,23 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinSchedule
 {
-	#region SelectedAppointmentsCollection
+	#region SelectedActivitiesCollectionBase
 
 	/// <summary>
-	/// The selected appointments of an <see cref="UltraCalendarInfo"/>, in the order they were
-	/// selected. Kept in step with <see cref="Appointment.Selected"/>.
+	/// The selected activities of one kind of an <see cref="UltraCalendarInfo"/>, in the order
+	/// they were selected. Kept in step with <see cref="ActivityBase.Selected"/>.
 	/// </summary>
-	public class SelectedAppointmentsCollection : SubObjectsCollectionBase
+	public abstract class SelectedActivitiesCollectionBase : SubObjectsCollectionBase
 	{
-		internal SelectedAppointmentsCollection()
+		private PropertyIds propId;
+
+		internal SelectedActivitiesCollectionBase(PropertyIds propId)
 		{
+			this.propId = propId;
 		}
 
 		/// <summary>
-		/// Gets the number used when initializing internal buffers.
-		/// </summary>
-		protected override int InitialCapacity
-		{
-			get { return 5; }
-		}
-
-		/// <summary>
-		/// Returns true: appointments are selected through <see cref="Appointment.Selected"/>.
+		/// Returns true: activities are selected through <see cref="ActivityBase.Selected"/>.
 		/// </summary>
 		public override bool IsReadOnly
 		{
@@ -33,15 +28,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		/// <summary>
-		/// The selected appointment at the specified index.
-		/// </summary>
-		public Appointment this[int index]
-		{
-			get { return (Appointment)this.GetItem(index); }
-		}
-
-		/// <summary>
-		/// Gets the selected appointments as an object array.
+		/// Gets the selected activities as an object array.
 		/// </summary>
 		public object[] All
 		{
@@ -51,6 +38,58 @@ namespace Infragistics.Win.UltraWinSchedule
 				this.CopyTo(all, 0);
 				return all;
 			}
+		}
+
+		/// <summary>
+		/// Deselects every selected activity.
+		/// </summary>
+		public void Clear()
+		{
+			if (this.Count == 0)
+				return;
+
+			for (int i = 0; i < this.Count; i++)
+				((ActivityBase)this.GetItem(i)).SetSelected(false);
+
+			this.InternalClear();
+			this.NotifyPropChange(this.propId);
+		}
+
+		internal void Add(ActivityBase activity)
+		{
+			activity.SetSelected(true);
+			this.InternalAdd(activity);
+			this.NotifyPropChange(this.propId);
+		}
+
+		internal void Remove(ActivityBase activity)
+		{
+			activity.SetSelected(false);
+			this.InternalRemove(activity);
+			this.NotifyPropChange(this.propId);
+		}
+	}
+
+	#endregion SelectedActivitiesCollectionBase
+
+	#region SelectedAppointmentsCollection
+
+	/// <summary>
+	/// The selected appointments of an <see cref="UltraCalendarInfo"/>.
+	/// </summary>
+	public class SelectedAppointmentsCollection : SelectedActivitiesCollectionBase
+	{
+		internal SelectedAppointmentsCollection()
+			: base(PropertyIds.SelectedAppointments)
+		{
+		}
+
+		/// <summary>
+		/// The selected appointment at the specified index.
+		/// </summary>
+		public Appointment this[int index]
+		{
+			get { return (Appointment)this.GetItem(index); }
 		}
 
 		/// <summary>
@@ -65,35 +104,6 @@ namespace Infragistics.Win.UltraWinSchedule
 				return array;
 			}
 		}
-
-		/// <summary>
-		/// Deselects every selected appointment.
-		/// </summary>
-		public void Clear()
-		{
-			if (this.Count == 0)
-				return;
-
-			for (int i = 0; i < this.Count; i++)
-				this[i].SetSelected(false);
-
-			this.InternalClear();
-			this.NotifyPropChange(PropertyIds.SelectedAppointments);
-		}
-
-		internal void Add(Appointment appointment)
-		{
-			appointment.SetSelected(true);
-			this.InternalAdd(appointment);
-			this.NotifyPropChange(PropertyIds.SelectedAppointments);
-		}
-
-		internal void Remove(Appointment appointment)
-		{
-			appointment.SetSelected(false);
-			this.InternalRemove(appointment);
-			this.NotifyPropChange(PropertyIds.SelectedAppointments);
-		}
 	}
 
 	#endregion SelectedAppointmentsCollection
@@ -101,29 +111,13 @@ namespace Infragistics.Win.UltraWinSchedule
 	#region SelectedHolidaysCollection
 
 	/// <summary>
-	/// The selected holidays of an <see cref="UltraCalendarInfo"/>. Kept in step with
-	/// <see cref="Holiday.Selected"/>.
+	/// The selected holidays of an <see cref="UltraCalendarInfo"/>.
 	/// </summary>
-	public class SelectedHolidaysCollection : SubObjectsCollectionBase
+	public class SelectedHolidaysCollection : SelectedActivitiesCollectionBase
 	{
 		internal SelectedHolidaysCollection()
+			: base(PropertyIds.SelectedHolidays)
 		{
-		}
-
-		/// <summary>
-		/// Gets the number used when initializing internal buffers.
-		/// </summary>
-		protected override int InitialCapacity
-		{
-			get { return 2; }
-		}
-
-		/// <summary>
-		/// Returns true: holidays are selected through <see cref="Holiday.Selected"/>.
-		/// </summary>
-		public override bool IsReadOnly
-		{
-			get { return true; }
 		}
 
 		/// <summary>
@@ -133,48 +127,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			get { return (Holiday)this.GetItem(index); }
 		}
-
-		/// <summary>
-		/// Gets the selected holidays as an object array.
-		/// </summary>
-		public object[] All
-		{
-			get
-			{
-				object[] all = new object[this.Count];
-				this.CopyTo(all, 0);
-				return all;
-			}
-		}
-
-		/// <summary>
-		/// Deselects every selected holiday.
-		/// </summary>
-		public void Clear()
-		{
-			if (this.Count == 0)
-				return;
-
-			for (int i = 0; i < this.Count; i++)
-				this[i].SetSelected(false);
-
-			this.InternalClear();
-			this.NotifyPropChange(PropertyIds.SelectedHolidays);
-		}
-
-		internal void Add(Holiday holiday)
-		{
-			holiday.SetSelected(true);
-			this.InternalAdd(holiday);
-			this.NotifyPropChange(PropertyIds.SelectedHolidays);
-		}
-
-		internal void Remove(Holiday holiday)
-		{
-			holiday.SetSelected(false);
-			this.InternalRemove(holiday);
-			this.NotifyPropChange(PropertyIds.SelectedHolidays);
-		}
 	}
 
 	#endregion SelectedHolidaysCollection
@@ -182,29 +134,13 @@ namespace Infragistics.Win.UltraWinSchedule
 	#region SelectedNotesCollection
 
 	/// <summary>
-	/// The selected notes of an <see cref="UltraCalendarInfo"/>. Kept in step with
-	/// <see cref="Note.Selected"/>.
+	/// The selected notes of an <see cref="UltraCalendarInfo"/>.
 	/// </summary>
-	public class SelectedNotesCollection : SubObjectsCollectionBase
+	public class SelectedNotesCollection : SelectedActivitiesCollectionBase
 	{
 		internal SelectedNotesCollection()
+			: base(PropertyIds.SelectedNotes)
 		{
-		}
-
-		/// <summary>
-		/// Gets the number used when initializing internal buffers.
-		/// </summary>
-		protected override int InitialCapacity
-		{
-			get { return 2; }
-		}
-
-		/// <summary>
-		/// Returns true: notes are selected through <see cref="Note.Selected"/>.
-		/// </summary>
-		public override bool IsReadOnly
-		{
-			get { return true; }
 		}
 
 		/// <summary>
@@ -213,48 +149,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		public Note this[int index]
 		{
 			get { return (Note)this.GetItem(index); }
-		}
-
-		/// <summary>
-		/// Gets the selected notes as an object array.
-		/// </summary>
-		public object[] All
-		{
-			get
-			{
-				object[] all = new object[this.Count];
-				this.CopyTo(all, 0);
-				return all;
-			}
-		}
-
-		/// <summary>
-		/// Deselects every selected note.
-		/// </summary>
-		public void Clear()
-		{
-			if (this.Count == 0)
-				return;
-
-			for (int i = 0; i < this.Count; i++)
-				this[i].SetSelected(false);
-
-			this.InternalClear();
-			this.NotifyPropChange(PropertyIds.SelectedNotes);
-		}
-
-		internal void Add(Note note)
-		{
-			note.SetSelected(true);
-			this.InternalAdd(note);
-			this.NotifyPropChange(PropertyIds.SelectedNotes);
-		}
-
-		internal void Remove(Note note)
-		{
-			note.SetSelected(false);
-			this.InternalRemove(note);
-			this.NotifyPropChange(PropertyIds.SelectedNotes);
 		}
 	}
 

@@ -68,9 +68,9 @@ namespace Infragistics.Win.UltraWinSchedule
 			this.selectedHolidays.SubObjectPropChanged += handler;
 			this.selectedNotes = new SelectedNotesCollection();
 			this.selectedNotes.SubObjectPropChanged += handler;
-			this.selectedDateRanges = new DateRangesCollection(this);
+			this.selectedDateRanges = new DateRangesCollection();
 			this.selectedDateRanges.SubObjectPropChanged += handler;
-			this.daysOfWeek = new DaysOfWeekCollection(this);
+			this.daysOfWeek = new DaysOfWeekCollection();
 		}
 
 		#endregion Constructor
@@ -342,12 +342,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			DateTime start = startDate.Date;
 			DateTime end = endDate.Date;
-			if (end < start)
-			{
-				DateTime temp = start;
-				start = end;
-				end = temp;
-			}
+			DateRange.Order(ref start, ref end);
 
 			DateTime spanEnd = end.AddDays(1);
 			for (int i = 0; i < this.appointments.Count; i++)

@@ -10,13 +10,6 @@ namespace Infragistics.Win.UltraWinSchedule
 	public class UltraCalendarLook : Component
 	{
 		/// <summary>
-		/// Creates the look with the default appearances.
-		/// </summary>
-		public UltraCalendarLook()
-		{
-		}
-
-		/// <summary>
 		/// Resolves the appearance of a week: every requested colour still unresolved gets the
 		/// default week colour (window background, window text, dark control border), and its bit is
 		/// cleared from <paramref name="requestedProps"/>.

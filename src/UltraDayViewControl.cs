@@ -673,32 +673,15 @@ namespace Infragistics.Win.UltraWinSchedule
 			if ( this.HasAllDayEventAreaAppearance )
 				this.AllDayEventAreaAppearance.MergeData(ref appearance, ref requestedProps);
 
-			if ( ( requestedProps & AppearancePropFlags.BackColor ) != 0 )
-			{
-				appearance.BackColor = SystemColors.ControlDark;
-				requestedProps &= ~AppearancePropFlags.BackColor;
-			}
+			UltraMonthViewSingleBase.ApplyColors(ref appearance, ref requestedProps, SystemColors.ControlDark, Color.Empty, Color.Empty);
 		}
 
 		internal void ResolveAllDayEventAppearance(object allDayEvent, ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			if ( allDayEvent is Appointment )
-			{
 				this.ResolveAppointmentAppearance((Appointment)allDayEvent, ref appearance, ref requestedProps);
-				return;
-			}
-
-			// A holiday: a light bar with a frame.
-			if ( ( requestedProps & AppearancePropFlags.BackColor ) != 0 )
-			{
-				appearance.BackColor = Color.Honeydew;
-				requestedProps &= ~AppearancePropFlags.BackColor;
-			}
-			if ( ( requestedProps & AppearancePropFlags.BorderColor ) != 0 )
-			{
-				appearance.BorderColor = SystemColors.WindowFrame;
-				requestedProps &= ~AppearancePropFlags.BorderColor;
-			}
+			else // A holiday: a light bar with a frame.
+				UltraMonthViewSingleBase.ApplyColors(ref appearance, ref requestedProps, Color.Honeydew, Color.Empty, SystemColors.WindowFrame);
 		}
 
 		#endregion // Appearances
@@ -928,8 +911,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		internal void OnViewMouseUp(MouseEventArgs e)
 		{
 			this.AppointmentResizeData.EndResize();
-			if ( this.selectingTimeSlots )
-				this.OnTimeSlotMouseUp();
+			this.OnTimeSlotMouseUp();
 
 			if ( this.appointmentDragData != null )
 			{

@@ -60,11 +60,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			if ( this.DayView.HasAppearance )
 				this.DayView.Appearance.MergeData(ref appearance, ref requestedProps);
 
-			if ( ( requestedProps & AppearancePropFlags.BackColor ) != 0 )
-			{
-				appearance.BackColor = SystemColors.Control;
-				requestedProps &= ~AppearancePropFlags.BackColor;
-			}
+			UltraMonthViewSingleBase.ApplyColors(ref appearance, ref requestedProps, SystemColors.Control, Color.Empty, Color.Empty);
 		}
 
 		#endregion // InitAppearance

@@ -252,25 +252,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public MonthViewSingle.DayUIElement GetDayUIElementFromPoint(int x, int y)
 		{
-			Point point = new Point(x, y);
-			UIElement element = this.GetControlUIElement().ElementFromPoint(point);
-
-			// An activity bar or an indicator lies over the day: look among the week's days.
-			while ( element != null && !( element is MonthViewSingle.DayUIElement ) && !( element is MonthViewSingle.WeekUIElement ) )
-				element = element.Parent;
-
-			if ( element is MonthViewSingle.WeekUIElement )
-			{
-				foreach ( UIElement child in element.ChildElements )
-				{
-					if ( child is MonthViewSingle.DayUIElement && child.Rect.Contains(point) )
-						return (MonthViewSingle.DayUIElement)child;
-				}
-
-				return null;
-			}
-
-			return element as MonthViewSingle.DayUIElement;
+			return this.GetDayElementFromPoint<MonthViewSingle.DayUIElement, MonthViewSingle.WeekUIElement>(x, y);
 		}
 
 		#endregion // Weeks and days

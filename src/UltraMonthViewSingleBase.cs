@@ -409,11 +409,26 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public DateTime GetNextVisibleDay(DateTime date)
 		{
-			DateTime next = date.Date.AddDays(1);
-			for ( int i = 0; i < 7 && !this.IsDayOfWeekVisible(next.DayOfWeek); i++ )
-				next = next.AddDays(1);
+			return this.GetVisibleDayFrom(date, 1);
+		}
 
-			return next;
+		/// <summary>Returns the previous date before the given one whose day of the week is shown.</summary>
+		internal DateTime GetPreviousVisibleDay(DateTime date)
+		{
+			return this.GetVisibleDayFrom(date, -1);
+		}
+
+		/// <summary>
+		/// Returns the nearest date after (<paramref name="step"/> 1) or before (-1) the given one
+		/// whose day of the week is shown.
+		/// </summary>
+		private DateTime GetVisibleDayFrom(DateTime date, int step)
+		{
+			DateTime day = date.Date.AddDays(step);
+			for ( int i = 0; i < 7 && !this.IsDayOfWeekVisible(day.DayOfWeek); i++ )
+				day = day.AddDays(step);
+
+			return day;
 		}
 
 		/// <summary>
@@ -429,13 +444,19 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public bool IsMultiDayAppointment(Appointment appointment)
 		{
-			DateTime start = appointment.StartDateTime.Date;
-			DateTime end = appointment.EndDateTime.Date;
+			return GetLastDay(appointment) > appointment.StartDateTime.Date;
+		}
 
-			if ( appointment.EndDateTime == end && end > start )
+		/// <summary>
+		/// Returns the last day the appointment covers (an end at midnight belongs to the day before).
+		/// </summary>
+		private static DateTime GetLastDay(Appointment appointment)
+		{
+			DateTime end = appointment.EndDateTime.Date;
+			if ( appointment.EndDateTime == end && end > appointment.StartDateTime.Date )
 				end = end.AddDays(-1);
 
-			return end > start;
+			return end;
 		}
 
 		#endregion // Visible days
@@ -513,18 +534,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		#endregion // Scrolling
 
 		#region Layout
-
-		/// <summary>
-		/// Lays the elements out again and repaints.
-		/// </summary>
-		internal void DirtyLayout()
-		{
-			ControlUIElementBase element = this.GetControlUIElement();
-			if ( element != null )
-				element.DirtyChildElements(true);
-
-			this.Invalidate();
-		}
 
 		/// <summary>
 		/// Returns the width of the vertical scroll bar.
@@ -723,30 +732,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		#region Appearances
 
 		/// <summary>
-		/// Sets the colours that are still requested and clears their bits.
-		/// </summary>
-		internal static void ApplyColors(ref AppearanceData appearance, ref AppearancePropFlags requestedProps, Color backColor, Color foreColor, Color borderColor)
-		{
-			if ( ( requestedProps & AppearancePropFlags.BackColor ) != 0 && !backColor.IsEmpty )
-			{
-				appearance.BackColor = backColor;
-				requestedProps &= ~AppearancePropFlags.BackColor;
-			}
-
-			if ( ( requestedProps & AppearancePropFlags.ForeColor ) != 0 && !foreColor.IsEmpty )
-			{
-				appearance.ForeColor = foreColor;
-				requestedProps &= ~AppearancePropFlags.ForeColor;
-			}
-
-			if ( ( requestedProps & AppearancePropFlags.BorderColor ) != 0 && !borderColor.IsEmpty )
-			{
-				appearance.BorderColor = borderColor;
-				requestedProps &= ~AppearancePropFlags.BorderColor;
-			}
-		}
-
-		/// <summary>
 		/// Sets the text alignment when it is still requested and clears its bits.
 		/// </summary>
 		internal static void ApplyTextAlign(ref AppearanceData appearance, ref AppearancePropFlags requestedProps, HAlign hAlign, VAlign vAlign)
@@ -942,16 +927,6 @@ namespace Infragistics.Win.UltraWinSchedule
 				this.ScrollControl(row - rows + 1, true, ScrollEventType.SmallDecrement, true);
 		}
 
-		/// <summary>Returns the previous date before the given one whose day of the week is shown.</summary>
-		internal DateTime GetPreviousVisibleDay(DateTime date)
-		{
-			DateTime previous = date.Date.AddDays(-1);
-			for ( int i = 0; i < 7 && !this.IsDayOfWeekVisible(previous.DayOfWeek); i++ )
-				previous = previous.AddDays(-1);
-
-			return previous;
-		}
-
 		/// <summary>Returns the first day shown in the row of the week starting on the given day.</summary>
 		private DateTime GetFirstShownDayOfWeek(DateTime weekStart)
 		{
@@ -1006,11 +981,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			for ( int i = 0; i < info.Appointments.Count; i++ )
 			{
 				Appointment appointment = info.Appointments[i];
-				DateTime end = appointment.EndDateTime.Date;
-				if ( appointment.EndDateTime == end && end > appointment.StartDateTime.Date )
-					end = end.AddDays(-1);
-
-				if ( appointment.Visible && appointment.StartDateTime.Date <= date && end >= date )
+				if ( appointment.Visible && appointment.StartDateTime.Date <= date && GetLastDay(appointment) >= date )
 					list.Add(appointment);
 			}
 
@@ -1395,6 +1366,33 @@ namespace Infragistics.Win.UltraWinSchedule
 			}
 
 			return null;
+		}
+
+		/// <summary>
+		/// Returns the day element of type <typeparamref name="TDay"/> at a point of the control, or
+		/// null. An activity bar or an indicator lying over the day is looked through: the day is
+		/// found among the days of the <typeparamref name="TArea"/> element (a week) that holds it.
+		/// </summary>
+		internal TDay GetDayElementFromPoint<TDay, TArea>(int x, int y) where TDay : UIElement where TArea : UIElement
+		{
+			Point point = new Point(x, y);
+			UIElement element = this.GetControlUIElement().ElementFromPoint(point);
+
+			while ( element != null && !( element is TDay ) && !( element is TArea ) )
+				element = element.Parent;
+
+			if ( element is TArea )
+			{
+				foreach ( UIElement child in element.ChildElements )
+				{
+					if ( child is TDay && child.Rect.Contains(point) )
+						return (TDay)child;
+				}
+
+				return null;
+			}
+
+			return element as TDay;
 		}
 
 		/// <summary>

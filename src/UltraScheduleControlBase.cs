@@ -74,6 +74,14 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		protected virtual void OnCalendarInfoChanged(object sender, EventArgs e)
 		{
+			this.DirtyLayout();
+		}
+
+		/// <summary>
+		/// Lays the elements out again and repaints.
+		/// </summary>
+		internal void DirtyLayout()
+		{
 			ControlUIElementBase element = this.GetControlUIElement();
 			if ( element != null )
 				element.DirtyChildElements(true);
@@ -225,21 +233,33 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public void ResolveAppointmentAppearance(Appointment appointment, ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
-			if ( (requestedProps & AppearancePropFlags.BackColor) != 0 )
+			bool selected = appointment != null && appointment.Selected;
+			ApplyColors(ref appearance, ref requestedProps,
+				selected ? SystemColors.Highlight : SystemColors.Window,
+				selected ? SystemColors.HighlightText : SystemColors.WindowText,
+				appointment != null && !appointment.BarColor.IsEmpty ? appointment.BarColor : SystemColors.ControlDark);
+		}
+
+		/// <summary>
+		/// Sets the colours that are still requested and clears their bits.
+		/// </summary>
+		internal static void ApplyColors(ref AppearanceData appearance, ref AppearancePropFlags requestedProps, Color backColor, Color foreColor, Color borderColor)
+		{
+			if ( ( requestedProps & AppearancePropFlags.BackColor ) != 0 && !backColor.IsEmpty )
 			{
-				appearance.BackColor = appointment != null && appointment.Selected ? SystemColors.Highlight : SystemColors.Window;
+				appearance.BackColor = backColor;
 				requestedProps &= ~AppearancePropFlags.BackColor;
 			}
 
-			if ( (requestedProps & AppearancePropFlags.ForeColor) != 0 )
+			if ( ( requestedProps & AppearancePropFlags.ForeColor ) != 0 && !foreColor.IsEmpty )
 			{
-				appearance.ForeColor = appointment != null && appointment.Selected ? SystemColors.HighlightText : SystemColors.WindowText;
+				appearance.ForeColor = foreColor;
 				requestedProps &= ~AppearancePropFlags.ForeColor;
 			}
 
-			if ( (requestedProps & AppearancePropFlags.BorderColor) != 0 )
+			if ( ( requestedProps & AppearancePropFlags.BorderColor ) != 0 && !borderColor.IsEmpty )
 			{
-				appearance.BorderColor = appointment != null && !appointment.BarColor.IsEmpty ? appointment.BarColor : SystemColors.ControlDark;
+				appearance.BorderColor = borderColor;
 				requestedProps &= ~AppearancePropFlags.BorderColor;
 			}
 		}

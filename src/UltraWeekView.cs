@@ -175,25 +175,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public WeekView.DayUIElement GetDayUIElementFromPoint(int x, int y)
 		{
-			Point point = new Point(x, y);
-			UIElement element = this.GetControlUIElement().ElementFromPoint(point);
-
-			// An indicator lies over the day in the week area: look among the area's days.
-			while ( element != null && !( element is WeekView.DayUIElement ) && !( element is WeekView.WeekAreaUIElement ) )
-				element = element.Parent;
-
-			if ( element is WeekView.WeekAreaUIElement )
-			{
-				foreach ( UIElement child in element.ChildElements )
-				{
-					if ( child is WeekView.DayUIElement && child.Rect.Contains(point) )
-						return (WeekView.DayUIElement)child;
-				}
-
-				return null;
-			}
-
-			return element as WeekView.DayUIElement;
+			return this.GetDayElementFromPoint<WeekView.DayUIElement, WeekView.WeekAreaUIElement>(x, y);
 		}
 
 		/// <summary>

@@ -64,14 +64,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		#region Internal Members
 
 		/// <summary>
-		/// The first date of the week.
-		/// </summary>
-		internal DateTime FirstDate
-		{
-			get { return this.firstDate; }
-		}
-
-		/// <summary>
 		/// The number of days from the week's first day to the day that decides its year.
 		/// </summary>
 		internal static int GetDecidingDayOffset(CalendarWeekRule rule)

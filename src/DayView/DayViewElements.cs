@@ -29,11 +29,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 		/// </summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
-			if ( ( requestedProps & AppearancePropFlags.BackColor ) != 0 )
-			{
-				appearance.BackColor = SystemColors.Control;
-				requestedProps &= ~AppearancePropFlags.BackColor;
-			}
+			UltraMonthViewSingleBase.ApplyColors(ref appearance, ref requestedProps, SystemColors.Control, Color.Empty, Color.Empty);
 		}
 
 		/// <summary>
@@ -224,10 +220,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 				if ( !appointment.Visible || dayView.DisplayAppointmentInAllDayEventArea(appointment) )
 					continue;
 
-				bool onDate = appointment.StartDateTime == appointment.EndDateTime
-					? appointment.StartDateTime.Date == date
-					: appointment.StartDateTime < date.AddDays(1) && appointment.EndDateTime > date;
-				if ( onDate )
+				if ( AllDayEventManager.Covers(appointment.StartDateTime, appointment.EndDateTime, date) )
 					appointments.Add(appointment);
 			}
 
@@ -355,26 +348,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 		{
 			((UltraDayView)this.Control).TimeSlotDescriptorAppearance.MergeData(ref appearance, ref requestedProps);
 
-			if ( ( requestedProps & AppearancePropFlags.BackColor ) != 0 )
-			{
-				appearance.BackColor = SystemColors.Control;
-				requestedProps &= ~AppearancePropFlags.BackColor;
-			}
-		}
-
-		/// <summary>
-		/// Sets a descriptor label's alignment and font, then merges the descriptor appearance.
-		/// </summary>
-		internal static void InitLabelAppearance(UIElement label, HAlign textHAlign, VAlign textVAlign, string fontName, int fontSize,
-			ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
-		{
-			appearance.TextHAlign = textHAlign;
-			appearance.TextVAlign = textVAlign;
-			appearance.FontData.Name = fontName;
-			appearance.FontData.SizeInPoints = fontSize;
-			requestedProps &= ~( AppearancePropFlags.TextHAlign | AppearancePropFlags.TextVAlign | AppearancePropFlags.FontName | AppearancePropFlags.FontSize );
-
-			((UltraDayView)label.Control).TimeSlotDescriptorAppearance.MergeData(ref appearance, ref requestedProps);
+			UltraMonthViewSingleBase.ApplyColors(ref appearance, ref requestedProps, SystemColors.Control, Color.Empty, Color.Empty);
 		}
 
 		/// <summary>
@@ -426,21 +400,21 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
 	#endregion // TimeSlotDescriptorAreaUIElement
 
-	#region HourUIElement
+	#region TimeSlotDescriptorLabelUIElement
 
 	/// <summary>
-	/// The hour label of a time slot descriptor: large when the descriptor spans several slots.
+	/// A text label of a time slot descriptor: its own alignment and font, then the descriptor appearance.
 	/// </summary>
-	public class HourUIElement : TextUIElement
+	public abstract class TimeSlotDescriptorLabelUIElement : TextUIElement
 	{
 		private HAlign textHAlign;
 		private VAlign textVAlign;
 
 		/// <summary>
-		/// Creates the hour label.
+		/// Creates the label.
 		/// </summary>
 		/// <param name="parent">The time slot descriptor.</param>
-		public HourUIElement(UIElement parent) : base(parent, string.Empty)
+		protected TimeSlotDescriptorLabelUIElement(UIElement parent) : base(parent, string.Empty)
 		{
 		}
 
@@ -458,16 +432,49 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			set { this.textVAlign = value; }
 		}
 
+		/// <summary>True when the label uses the large font (the small one by default).</summary>
+		protected virtual bool UseLargeFont
+		{
+			get { return false; }
+		}
+
 		/// <summary>
 		/// The label's alignment and font, then the descriptor appearance.
 		/// </summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
-			bool large = ((UltraDayView)this.Control).TimeSlotsPerDescriptor > 1;
-			TimeSlotDescriptorAreaUIElement.InitLabelAppearance(this, this.textHAlign, this.textVAlign,
-				large ? TimeSlotDescriptorUIElement.LARGE_FONT_NAME : TimeSlotDescriptorUIElement.SMALL_FONT_NAME,
-				large ? TimeSlotDescriptorUIElement.LARGE_FONT_SIZE : TimeSlotDescriptorUIElement.SMALL_FONT_SIZE,
-				ref appearance, ref requestedProps);
+			bool large = this.UseLargeFont;
+			appearance.TextHAlign = this.textHAlign;
+			appearance.TextVAlign = this.textVAlign;
+			appearance.FontData.Name = large ? TimeSlotDescriptorUIElement.LARGE_FONT_NAME : TimeSlotDescriptorUIElement.SMALL_FONT_NAME;
+			appearance.FontData.SizeInPoints = large ? TimeSlotDescriptorUIElement.LARGE_FONT_SIZE : TimeSlotDescriptorUIElement.SMALL_FONT_SIZE;
+			requestedProps &= ~( AppearancePropFlags.TextHAlign | AppearancePropFlags.TextVAlign | AppearancePropFlags.FontName | AppearancePropFlags.FontSize );
+
+			((UltraDayView)this.Control).TimeSlotDescriptorAppearance.MergeData(ref appearance, ref requestedProps);
+		}
+	}
+
+	#endregion // TimeSlotDescriptorLabelUIElement
+
+	#region HourUIElement
+
+	/// <summary>
+	/// The hour label of a time slot descriptor: large when the descriptor spans several slots.
+	/// </summary>
+	public class HourUIElement : TimeSlotDescriptorLabelUIElement
+	{
+		/// <summary>
+		/// Creates the hour label.
+		/// </summary>
+		/// <param name="parent">The time slot descriptor.</param>
+		public HourUIElement(UIElement parent) : base(parent)
+		{
+		}
+
+		/// <summary>The large font when the descriptor spans several slots.</summary>
+		protected override bool UseLargeFont
+		{
+			get { return ((UltraDayView)this.Control).TimeSlotsPerDescriptor > 1; }
 		}
 	}
 
@@ -478,41 +485,14 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 	/// <summary>
 	/// The minute (or AM/PM) label of a time slot descriptor, in the small font.
 	/// </summary>
-	public class MinuteUIElement : TextUIElement
+	public class MinuteUIElement : TimeSlotDescriptorLabelUIElement
 	{
-		private HAlign textHAlign;
-		private VAlign textVAlign;
-
 		/// <summary>
 		/// Creates the minute label.
 		/// </summary>
 		/// <param name="parent">The time slot descriptor.</param>
-		public MinuteUIElement(UIElement parent) : base(parent, string.Empty)
+		public MinuteUIElement(UIElement parent) : base(parent)
 		{
-		}
-
-		/// <summary>The horizontal alignment of the text.</summary>
-		public HAlign TextHAlign
-		{
-			get { return this.textHAlign; }
-			set { this.textHAlign = value; }
-		}
-
-		/// <summary>The vertical alignment of the text.</summary>
-		public VAlign TextVAlign
-		{
-			get { return this.textVAlign; }
-			set { this.textVAlign = value; }
-		}
-
-		/// <summary>
-		/// The label's alignment and font, then the descriptor appearance.
-		/// </summary>
-		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
-		{
-			TimeSlotDescriptorAreaUIElement.InitLabelAppearance(this, this.textHAlign, this.textVAlign,
-				TimeSlotDescriptorUIElement.SMALL_FONT_NAME, TimeSlotDescriptorUIElement.SMALL_FONT_SIZE,
-				ref appearance, ref requestedProps);
 		}
 	}
 

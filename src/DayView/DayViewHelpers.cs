@@ -36,7 +36,6 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
 		private UltraDayView dayView;
 		private DateTime startDateTime;
-		private DateTime endDateTime;
 		private SelectableTimeSlotType type;
 		private int overallPosition;
 
@@ -56,7 +55,6 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 		{
 			this.dayView = dayView;
 			this.startDateTime = startDateTime;
-			this.endDateTime = endDateTime;
 			this.type = type;
 			this.overallPosition = overallPosition;
 		}
@@ -414,7 +412,8 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			this.rowCount = rows.Count;
 		}
 
-		private static bool Covers(DateTime start, DateTime end, DateTime date)
+		/// <summary>True when the span from start to end (a moment when they are equal) falls on the date.</summary>
+		internal static bool Covers(DateTime start, DateTime end, DateTime date)
 		{
 			if ( start == end )
 				return start.Date == date;

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 {
@@ -8,15 +7,8 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 	/// The bar of an appointment that covers several days, across the days it covers in a week.
 	/// An arrow at an end shows that the appointment goes on before or after the bar.
 	/// </summary>
-	public class MultiDayAppointmentUIElement : ResizableMultiDayActivityUIElement
+	public class MultiDayAppointmentUIElement : MultiDayActivityUIElement
 	{
-		#region Member Variables
-
-		private bool showStart;
-		private bool showEnd;
-
-		#endregion // Member Variables
-
 		#region Constructor
 
 		/// <summary>
@@ -26,11 +18,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 		/// <param name="appointment">The appointment.</param>
 		/// <param name="showStart">True when the appointment starts on the bar's first day.</param>
 		/// <param name="showEnd">True when the appointment ends on the bar's last day.</param>
-		public MultiDayAppointmentUIElement( UIElement parent, Appointment appointment, bool showStart, bool showEnd ) : base( parent )
+		public MultiDayAppointmentUIElement( UIElement parent, Appointment appointment, bool showStart, bool showEnd )
+			: base( parent, appointment, showStart, showEnd )
 		{
-			this.PrimaryContext = appointment;
-			this.showStart = showStart;
-			this.showEnd = showEnd;
 		}
 
 		#endregion // Constructor
@@ -41,13 +31,6 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 		public Appointment Appointment
 		{
 			get { return (Appointment)this.PrimaryContext; }
-		}
-
-		/// <summary>Gets/sets whether the appointment ends on the bar's last day.</summary>
-		public bool HasEndDate
-		{
-			get { return this.showEnd; }
-			set { this.showEnd = value; }
 		}
 
 		#endregion // Properties
@@ -66,6 +49,80 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			get { return !this.Appointment.Locked; }
 		}
 
+		/// <summary>The appointment's appearance.</summary>
+		protected override void InitAppearance( ref AppearanceData appearance, ref AppearancePropFlags requestedProps )
+		{
+			( (UltraScheduleControlBase)this.Control ).ResolveAppointmentAppearance( this.Appointment, ref appearance, ref requestedProps );
+		}
+
+		/// <summary>
+		/// The text: the start time (when the appointment starts on the bar and is not all day) and the subject.
+		/// </summary>
+		protected override string GetText( bool showStart )
+		{
+			string text = ( (UltraMonthViewSingleBase)this.Control ).GetFirstLineOfString( this.Appointment.Subject );
+			if ( showStart && !this.Appointment.AllDayEvent )
+				text = UltraScheduleControlBase.GetFormattedAppointmentTime( this.Appointment, false ) + " " + text;
+
+			return text;
+		}
+
+		#endregion // Base Class Overrides
+	}
+
+	/// <summary>
+	/// Base of the bars of activities that cover several days: the text between arrows at the
+	/// ends where the activity goes on past the bar.
+	/// </summary>
+	public abstract class MultiDayActivityUIElement : ResizableMultiDayActivityUIElement
+	{
+		#region Member Variables
+
+		private bool showStart;
+		private bool showEnd;
+
+		#endregion // Member Variables
+
+		#region Constructor
+
+		/// <summary>
+		/// Constructor.
+		/// </summary>
+		/// <param name="parent">The week (or day) element the bar lies on.</param>
+		/// <param name="activity">The appointment or holiday.</param>
+		/// <param name="showStart">True when the activity starts on the bar's first day.</param>
+		/// <param name="showEnd">True when the activity ends on the bar's last day.</param>
+		protected MultiDayActivityUIElement( UIElement parent, object activity, bool showStart, bool showEnd ) : base( parent )
+		{
+			this.PrimaryContext = activity;
+			this.showStart = showStart;
+			this.showEnd = showEnd;
+		}
+
+		#endregion // Constructor
+
+		#region Properties
+
+		/// <summary>Gets/sets whether the activity ends on the bar's last day.</summary>
+		public bool HasEndDate
+		{
+			get { return this.showEnd; }
+			set { this.showEnd = value; }
+		}
+
+		#endregion // Properties
+
+		#region Methods
+
+		/// <summary>
+		/// Returns the text of the bar; <paramref name="showStart"/> is true when the activity starts on it.
+		/// </summary>
+		protected abstract string GetText( bool showStart );
+
+		#endregion // Methods
+
+		#region Base Class Overrides
+
 		/// <summary>The bar has a border.</summary>
 		public override UIElementBorderStyle BorderStyle
 		{
@@ -78,14 +135,8 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			get { return true; }
 		}
 
-		/// <summary>The appointment's appearance.</summary>
-		protected override void InitAppearance( ref AppearanceData appearance, ref AppearancePropFlags requestedProps )
-		{
-			( (UltraScheduleControlBase)this.Control ).ResolveAppointmentAppearance( this.Appointment, ref appearance, ref requestedProps );
-		}
-
 		/// <summary>
-		/// The text: the start time (when the appointment starts here and is not all day) and the subject.
+		/// The text, between the arrows.
 		/// </summary>
 		protected override void PositionChildElements()
 		{
@@ -93,13 +144,10 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			this.childElementsCollection = null;
 
 			Rectangle inner = this.RectInsideBorders;
-			int arrow = MultiDayActivityBar.GetArrowWidth( inner );
+			int arrow = Math.Max( 4, inner.Height / 2 ) + 3;
 			int left = inner.Left + ( this.showStart ? 2 : arrow );
 			int right = inner.Right - ( this.showEnd ? 2 : arrow );
-
-			string text = ( (UltraMonthViewSingleBase)this.Control ).GetFirstLineOfString( this.Appointment.Subject );
-			if ( this.showStart && !this.Appointment.AllDayEvent )
-				text = UltraScheduleControlBase.GetFormattedAppointmentTime( this.Appointment, false ) + " " + text;
+			string text = this.GetText( this.showStart );
 
 			TextUIElement textElement = (TextUIElement)UIElement.ExtractExistingElement( oldElements, typeof( TextUIElement ), true );
 			if ( textElement == null )
@@ -112,30 +160,11 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 		}
 
 		/// <summary>
-		/// Draws the arrows at the ends the appointment goes on past.
+		/// Draws the arrows at the ends the activity goes on past.
 		/// </summary>
 		protected override void DrawForeground( ref UIElementDrawParams drawParams )
 		{
-			MultiDayActivityBar.DrawArrows( ref drawParams, this.RectInsideBorders, !this.showStart, !this.showEnd );
-		}
-
-		#endregion // Base Class Overrides
-	}
-
-	/// <summary>
-	/// Drawing shared by the multi-day bars: the arrows at the ends that go on past the bar.
-	/// </summary>
-	internal static class MultiDayActivityBar
-	{
-		/// <summary>The width of the room an arrow takes at an end.</summary>
-		internal static int GetArrowWidth( Rectangle inner )
-		{
-			return Math.Max( 4, inner.Height / 2 ) + 3;
-		}
-
-		/// <summary>Draws a left-pointing and/or a right-pointing arrow inside the rectangle.</summary>
-		internal static void DrawArrows( ref UIElementDrawParams drawParams, Rectangle inner, bool left, bool right )
-		{
+			Rectangle inner = this.RectInsideBorders;
 			if ( inner.Width <= 0 || inner.Height <= 0 )
 				return;
 
@@ -145,14 +174,14 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
 			using ( SolidBrush brush = new SolidBrush( color ) )
 			{
-				if ( left )
+				if ( !this.showStart )
 				{
 					int x = inner.Left + 2;
 					drawParams.Graphics.FillPolygon( brush, new Point[] {
 						new Point( x, middle ), new Point( x + half, middle - half ), new Point( x + half, middle + half ) } );
 				}
 
-				if ( right )
+				if ( !this.showEnd )
 				{
 					int x = inner.Right - 2;
 					drawParams.Graphics.FillPolygon( brush, new Point[] {
@@ -160,5 +189,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				}
 			}
 		}
+
+		#endregion // Base Class Overrides
 	}
 }

@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 {
 	/// <summary>
-	/// Base of the activity elements of the month and week views that can be dragged to another
-	/// day, and resized by their left or right edge.
+	/// Base of the activity elements of the month and week views. An appointment shown by one
+	/// can be dragged to another day, and resized by its left or right edge.
 	/// </summary>
 	public class ResizableMultiDayActivityUIElement : UIElement
 	{

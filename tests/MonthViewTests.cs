@@ -18,7 +18,6 @@ namespace UltraWinSchedule.Tests
 	/// The month view through the real control and its element tree: March 2021 (the 1st is a
 	/// Monday) in the en-US culture, so the first row starts on Sunday 28 February.
 	/// </summary>
-	[Collection("WinForms")]
 	public class MonthViewTests : IDisposable
 	{
 		#region Fixture
@@ -90,22 +89,9 @@ namespace UltraWinSchedule.Tests
 			}
 		}
 
-		private static IEnumerable<UIElement> Descendants(UIElement element)
-		{
-			foreach ( UIElement child in element.ChildElements )
-			{
-				if ( child == null )
-					continue;
-
-				yield return child;
-				foreach ( UIElement inner in Descendants(child) )
-					yield return inner;
-			}
-		}
-
 		private IEnumerable<T> All<T>() where T : UIElement
 		{
-			return Descendants(this.Root).OfType<T>();
+			return ElementTree.All<T>(this.view.GetControlUIElement());
 		}
 
 		private DayUIElement DayElement(DateTime date)
@@ -187,14 +173,14 @@ namespace UltraWinSchedule.Tests
 		public void ShowsAppointmentsBarsHolidaysNotesAndTheMoreActivityIndicator()
 		{
 			SingleDayAppointmentUIElement dentistElement = this.All<SingleDayAppointmentUIElement>().Single(e => e.Appointment == this.dentist);
-			Assert.Contains("Dentist", Descendants(dentistElement).OfType<TextUIElement>().Select(t => t.Text));
+			Assert.Contains("Dentist", ElementTree.Descendants(dentistElement).OfType<TextUIElement>().Select(t => t.Text));
 			Assert.True(this.DayElement(March.AddDays(9)).Rect.Contains(dentistElement.Rect));
 
 			// The three-day appointment is one bar across its days, not an element per day.
 			MultiDayAppointmentUIElement bar = this.All<MultiDayAppointmentUIElement>().Single();
 			Assert.Same(this.conference, bar.Appointment);
 			Assert.True(bar.Rect.Width > 2 * this.DayElement(March.AddDays(14)).Rect.Width);
-			Assert.Contains("Conference", Descendants(bar).OfType<TextUIElement>().Single().Text);
+			Assert.Contains("Conference", ElementTree.Descendants(bar).OfType<TextUIElement>().Single().Text);
 
 			Assert.Same(this.holiday, this.All<SingleDayHolidayUIElement>().Single().Holiday);
 			Assert.Same(this.note, this.All<NoteUIElement>().Single().Note);

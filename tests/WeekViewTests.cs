@@ -20,7 +20,6 @@ namespace UltraWinSchedule.Tests
 	/// 2021 in the en-US culture (weeks start on Sunday), shown Monday to Sunday with Saturday
 	/// and Sunday sharing the last cell.
 	/// </summary>
-	[Collection("WinForms")]
 	public class WeekViewTests : IDisposable
 	{
 		#region Fixture
@@ -69,22 +68,9 @@ namespace UltraWinSchedule.Tests
 			}
 		}
 
-		private static IEnumerable<UIElement> Descendants(UIElement element)
-		{
-			foreach ( UIElement child in element.ChildElements )
-			{
-				if ( child == null )
-					continue;
-
-				yield return child;
-				foreach ( UIElement inner in Descendants(child) )
-					yield return inner;
-			}
-		}
-
 		private List<T> All<T>() where T : UIElement
 		{
-			return Descendants(this.Root).OfType<T>().ToList();
+			return ElementTree.All<T>(this.view.GetControlUIElement());
 		}
 
 		private DayUIElement DayElement(DateTime date)

@@ -7,6 +7,7 @@ namespace Infragistics.Win.UltraWinSchedule
 	/// <summary>
 	/// The look shared by the schedule views: resolves the appearances the views ask for.
 	/// </summary>
+	[TypeConverter(typeof(CalendarLookConverter))]
 	public class UltraCalendarLook : Component
 	{
 		/// <summary>

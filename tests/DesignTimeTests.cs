@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Drawing.Design;
 using Infragistics.Win.UltraWinSchedule;
 using Xunit;
@@ -16,9 +17,12 @@ namespace UltraWinSchedule.Tests
 		}
 
 		[Fact]
-		public void CalendarLookConverterReportsNoProperties()
+		public void TheCalendarLooksConverterReportsNoProperties()
 		{
-			Assert.False(new CalendarLookConverter().GetPropertiesSupported(null));
+			TypeConverter converter = TypeDescriptor.GetConverter(new UltraMonthViewSingle().CalendarLook);
+
+			Assert.IsType<CalendarLookConverter>(converter);
+			Assert.False(converter.GetPropertiesSupported(null));
 		}
 	}
 }

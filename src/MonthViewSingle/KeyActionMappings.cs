@@ -196,7 +196,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			/// <summary>
 			/// Gets the current item in the collection.
 			/// </summary>
-			public KeyActionMapping Current
+			public new KeyActionMapping Current
 			{
 				get
 				{ 

@@ -268,6 +268,10 @@ namespace Infragistics.Win.UltraWinSchedule
 				if ( value == this.firstVisibleTimeSlotIndex )
 					return;
 
+				// An editor over an appointment would stay where the appointment was: the edit ends, saved.
+				if ( this.inPlaceApptEditManager != null )
+					this.inPlaceApptEditManager.EndCurrentEdit(true);
+
 				this.firstVisibleTimeSlotIndex = value;
 				this.scrollBar.Value = value;
 				this.ControlUIElement.DirtyChildElements(true);

@@ -596,6 +596,19 @@ namespace UltraWinSchedule.Tests
 			this.dayView.InPlaceApptEditManager.Editor.Text = "Lost";
 			this.dayView.InPlaceApptEditManager.EndCurrentEdit(false);
 			Assert.Equal("Renamed", meeting.Subject);
+
+			// a scroll ends the edit, saved, rather than leave the editor where the appointment was
+			this.Down(point);
+			this.Up(point);
+			while ( !this.dayView.InPlaceApptEditManager.EditInProgress && DateTime.Now < until.AddSeconds(10) )
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			this.dayView.InPlaceApptEditManager.Editor.Text = "Scrolled";
+			this.dayView.ScrollBy(1);
+			Assert.False(this.dayView.InPlaceApptEditManager.EditInProgress);
+			Assert.Equal("Scrolled", meeting.Subject);
 		}
 
 		#endregion // D10 in-place edit

@@ -561,6 +561,16 @@ namespace UltraWinSchedule.Tests
 			Assert.Equal(March.AddDays(14).AddHours(9), this.conference.StartDateTime);
 			Assert.Equal(March.AddDays(18).AddHours(17), this.conference.EndDateTime);
 			Assert.True(this.All<MultiDayAppointmentUIElement>().Single().Rect.Width > bar.Width);
+
+			// A one-day all-day appointment's right edge dragged to Thursday the 4th: it ends with that day.
+			Appointment offsite = this.info.Appointments.Add(March.AddDays(1), March.AddDays(2), "Offsite");
+			offsite.AllDayEvent = true;
+			Rectangle single = this.All<SingleDayAppointmentUIElement>().Single(e => e.Appointment == offsite).Rect;
+			this.view.Down(new Point(single.Right - 2, single.Top + single.Height / 2));
+			this.view.MoveTo(this.EmptyPointOf(March.AddDays(3)));
+			this.view.Up(this.EmptyPointOf(March.AddDays(3)));
+			Assert.Equal(March.AddDays(1), offsite.StartDateTime);
+			Assert.Equal(March.AddDays(4), offsite.EndDateTime);
 		}
 
 		#endregion // M8 drag and resize

@@ -154,7 +154,8 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			{
 				SingleDayAppointmentTimeRangeUIElement timeRangeElement = new SingleDayAppointmentTimeRangeUIElement( this );
 				SingleDayAppointmentSubjectUIElement subjectElement = new SingleDayAppointmentSubjectUIElement( this );
-				subjectElement.Rect = new Rectangle( timeRangeElement.Rect.Right, RectInsideBorders.Y, RectInsideBorders.Right - timeRangeElement.Rect.Right, RectInsideBorders.Height );
+				int subjectLeft = timeRangeElement.Rect.Right + ((UltraMonthViewSingleBase)this.Control).GetAppointmentPaddingConst();
+				subjectElement.Rect = new Rectangle( subjectLeft, RectInsideBorders.Y, RectInsideBorders.Right - subjectLeft, RectInsideBorders.Height );
 				this.ChildElements.Add( timeRangeElement );
 				this.ChildElements.Add( subjectElement );
 				return;
@@ -520,15 +521,17 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				
 				// The appointment is changed only when the pointer enters a different day. The
 				// date is replaced but the hour, minute and second are kept, and the whole control
-				// re-lays out its children. A point outside any day is ignored.
+				// re-lays out its children. A point outside any day is ignored. An end at midnight
+				// closes the day before it, so it moves to the midnight after the day under the mouse.
 				if ( control.RemoveTime( dayDate ) != dragInfo.LastDragDate )
 				{
 					Point mousePoint = new Point( args.X, args.Y );
 					
 					if ( this.IsRightResize )
 					{
-						this.Appointment.EndDateTime = new DateTime( dayDate.Year, dayDate.Month, 
-							dayDate.Day, this.Appointment.EndDateTime.Hour, this.Appointment.EndDateTime.Minute, 
+						DateTime endDate = this.Appointment.EndDateTime.TimeOfDay == TimeSpan.Zero ? dayDate.AddDays( 1 ) : dayDate;
+						this.Appointment.EndDateTime = new DateTime( endDate.Year, endDate.Month, 
+							endDate.Day, this.Appointment.EndDateTime.Hour, this.Appointment.EndDateTime.Minute, 
 							this.Appointment.EndDateTime.Second );
 					}
 					else

@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 
+using Infragistics.Shared;
+
 namespace Infragistics.Win.UltraWinSchedule
 {
 	#region DayOfWeekEnum
@@ -40,7 +42,7 @@ namespace Infragistics.Win.UltraWinSchedule
 	/// The settings of one day of the week: whether it is shown, whether its dates can be
 	/// selected, and its working hours.
 	/// </summary>
-	public class DayOfWeek
+	public class DayOfWeek : SubObjectBase
 	{
 		#region Member Variables
 
@@ -74,19 +76,21 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		/// <summary>
-		/// Gets whether the views show this day of the week.
+		/// Gets/sets whether the views show this day of the week.
 		/// </summary>
 		public bool Visible
 		{
 			get { return this.visible; }
+			set { this.SetValue(ref this.visible, value, PropertyIds.Visible); }
 		}
 
 		/// <summary>
-		/// Gets whether the dates on this day of the week can be selected and edited.
+		/// Gets/sets whether the dates on this day of the week can be selected and edited.
 		/// </summary>
 		public bool Enabled
 		{
 			get { return this.enabled; }
+			set { this.SetValue(ref this.enabled, value, PropertyIds.Enabled); }
 		}
 
 		/// <summary>
@@ -130,6 +134,23 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		#endregion Properties
+
+		#region SetValue
+
+		/// <summary>
+		/// Sets the field to the value and raises the change notification for the property,
+		/// unless the value is the same.
+		/// </summary>
+		private void SetValue(ref bool field, bool value, PropertyIds propId)
+		{
+			if (value == field)
+				return;
+
+			field = value;
+			this.NotifyPropChange(propId);
+		}
+
+		#endregion SetValue
 	}
 
 	#endregion DayOfWeek
@@ -143,10 +164,13 @@ namespace Infragistics.Win.UltraWinSchedule
 	{
 		private DayOfWeek[] days = new DayOfWeek[7];
 
-		internal DaysOfWeekCollection()
+		internal DaysOfWeekCollection(EventHandler changeHandler)
 		{
 			for (int i = 0; i < this.days.Length; i++)
+			{
 				this.days[i] = new DayOfWeek((DayOfWeekEnum)i);
+				this.days[i].SubObjectPropChanged += changeHandler;
+			}
 		}
 
 		/// <summary>

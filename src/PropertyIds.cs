@@ -55,7 +55,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <summary>Whether an appointment is locked.</summary>
 		Locked,
 
-		/// <summary>Whether an activity is visible.</summary>
+		/// <summary>Whether an activity or a day of the week is visible.</summary>
 		Visible,
 
 		/// <summary>The name of a holiday.</summary>
@@ -66,5 +66,8 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		/// <summary>The end date of a holiday.</summary>
 		EndDate,
+
+		/// <summary>Whether a day of the week is enabled.</summary>
+		Enabled,
 	}
 }

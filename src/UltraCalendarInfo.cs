@@ -70,7 +70,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			this.selectedNotes.SubObjectPropChanged += handler;
 			this.selectedDateRanges = new DateRangesCollection();
 			this.selectedDateRanges.SubObjectPropChanged += handler;
-			this.daysOfWeek = new DaysOfWeekCollection();
+			this.daysOfWeek = new DaysOfWeekCollection(handler);
 		}
 
 		#endregion Constructor

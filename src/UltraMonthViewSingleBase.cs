@@ -487,8 +487,11 @@ namespace Infragistics.Win.UltraWinSchedule
 		private void OnScrollBarScroll(object sender, ScrollEventArgs e)
 		{
 			int change = e.NewValue - e.OldValue;
+			// As the wheel reports it: a move down (to later weeks) is a decrement, a move up an
+			// increment, so the scroll bar's Small/LargeIncrement and -Decrement (pairs 0-1, 2-3) swap.
+			ScrollEventType type = e.Type <= ScrollEventType.LargeIncrement ? (ScrollEventType)( (int)e.Type ^ 1 ) : e.Type;
 			if ( change != 0 )
-				this.ScrollControl(Math.Abs(change), change > 0, e.Type, true);
+				this.ScrollControl(Math.Abs(change), change > 0, type, true);
 
 			// A cancelled (or clamped) scroll leaves the scroll bar where the weeks are.
 			e.NewValue = this.GetScrollValue(this.firstVisibleWeekStart);
@@ -1409,8 +1412,12 @@ namespace Infragistics.Win.UltraWinSchedule
 			if ( e.Button == MouseButtons.Left )
 			{
 				object activity = null;
+				MonthViewSingle.WeekNumberUIElement weekNumber = null;
 				for ( UIElement element = this.GetControlUIElement().ElementFromPoint(e.Location); element != null; element = element.Parent )
 				{
+					if ( weekNumber == null )
+						weekNumber = element as MonthViewSingle.WeekNumberUIElement;
+
 					object item = element.SelectableItem;
 					if ( item is Appointment || item is Note || item is Holiday )
 					{
@@ -1420,6 +1427,9 @@ namespace Infragistics.Win.UltraWinSchedule
 				}
 
 				DateTime? date = this.GetDateAtPoint(e.Location);
+				// A disabled day (its element is disabled) takes no click.
+				if ( date.HasValue && !this.CalendarInfo.IsDateEnabled(date.Value) )
+					date = null;
 				bool ctrl = ( Control.ModifierKeys & Keys.Control ) != 0;
 				bool shift = ( Control.ModifierKeys & Keys.Shift ) != 0;
 
@@ -1432,6 +1442,12 @@ namespace Infragistics.Win.UltraWinSchedule
 				}
 				else if ( date.HasValue )
 					this.ActivateDay(date.Value, shift, ctrl);
+				else if ( weekNumber != null )
+				{
+					// A week number selects its row's shown days, the first one active, as a day click would.
+					this.ActivateDay(weekNumber.FirstVisibleDayInWeek, shift, ctrl);
+					this.CalendarInfo.SelectedDateRanges.Add(weekNumber.FirstVisibleDayInWeek, this.GetLastDayInRow(weekNumber.FirstVisibleDayInWeek));
+				}
 			}
 
 			base.OnMouseDown(e);

@@ -123,6 +123,15 @@ namespace Infragistics.Win.UltraWinSchedule
 			base.OnResize(e);
 		}
 
+		/// <summary>
+		/// Lays the elements out again in the new font.
+		/// </summary>
+		protected override void OnFontChanged(EventArgs e)
+		{
+			this.DirtyLayout();
+			base.OnFontChanged(e);
+		}
+
 		/// <summary>Hands the mouse down to the root element.</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{

@@ -880,6 +880,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
             {
                 // Only appointments get icon and text children. Other events are drawn with just
                 // their background and border.
+                this.ChildElements.Clear();
                 return;
             }
 

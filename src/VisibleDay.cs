@@ -26,7 +26,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <returns>A collection of <see cref="AppointmentsSubsetCollection"/> objects that overlap the specified time slot.</returns>
 		public AppointmentsSubsetCollection GetAppointments(TimeSlot timeSlot)
 		{
-			return this.GetAppointments(timeSlot.StartTime, timeSlot.EndTime);
+			return new AppointmentsSubsetCollection(this.dayView.CalendarInfo, timeSlot.GetStartDateTimeOnDate(this.date), timeSlot.GetEndDateTimeOnDate(this.date), false);
 		}
 
 		/// <summary>

@@ -8,8 +8,9 @@ namespace Infragistics.Win
 	#region TextUIElement
 
 	/// <summary>
-	/// Shows a text in its parent's appearance (fore colour, font, text alignment). It draws no
-	/// background of its own, and mouse input over it goes to its parent.
+	/// Shows a text in its parent's appearance (fore colour, font, text alignment), greyed when it
+	/// or an element it lies in is disabled. It draws no background of its own, and mouse input
+	/// over it goes to its parent.
 	/// </summary>
 	public class TextUIElement : UIElement
 	{
@@ -95,7 +96,8 @@ namespace Infragistics.Win
 		}
 
 		/// <summary>
-		/// Draws the text with the appearance's fore colour, font and text alignment.
+		/// Draws the text with the appearance's fore colour (grey text when disabled), font and text
+		/// alignment.
 		/// </summary>
 		protected override void DrawForeground( ref UIElementDrawParams drawParams )
 		{
@@ -113,6 +115,12 @@ namespace Infragistics.Win
 			Color foreColor = appearance.HasPropertyBeenSet( AppearancePropFlags.ForeColor ) && !appearance.ForeColor.IsEmpty
 				? appearance.ForeColor
 				: ( control != null ? control.ForeColor : SystemColors.ControlText );
+
+			for ( UIElement element = this; element != null; element = element.Parent )
+			{
+				if ( !element.Enabled )
+					foreColor = SystemColors.GrayText;
+			}
 
 			Font baseFont = control != null ? control.Font : Control.DefaultFont;
 			Font createdFont = appearance.HasFontData ? appearance.CreateFont( baseFont ) : null;

@@ -195,6 +195,26 @@ namespace UltraWinSchedule.Tests
 		}
 
 		[Fact]
+		public void D1_AHolidayBarShowsNoTextOfAnotherActivity()
+		{
+			Appointment trip = this.Info.Appointments.Add(Monday, Tuesday, "Conference trip");
+			trip.AllDayEvent = true;
+			Assert.NotEmpty(ElementTree.All<AllDayEventUIElement>(this.Root).Single().ChildElements);
+
+			// the holiday, laid out first, reuses the trip's bar element
+			Holiday holiday = this.Info.Holidays.Add(Monday, Monday, "Holiday");
+			Assert.Empty(ElementTree.All<AllDayEventUIElement>(this.Root).Single(e => e.AllDayEvent == holiday).ChildElements);
+		}
+
+		[Fact]
+		public void D1_TheLastSlotsAppointmentsEndAtMidnight()
+		{
+			Appointment late = this.Info.Appointments.Add(Monday.AddHours(23.5), Tuesday, "Late");
+			this.Info.Appointments.Add(Monday.AddHours(9), Monday.AddHours(10), "Morning");
+			Assert.Same(late, this.dayView.VisibleDays[Monday].GetAppointments(this.dayView.TimeSlots[47]).Cast<Appointment>().Single());
+		}
+
+		[Fact]
 		public void D1_OverlappingAppointmentsShareTheColumn()
 		{
 			Appointment first = this.Info.Appointments.Add(Monday.AddHours(9), Monday.AddHours(10), "A");
@@ -431,6 +451,24 @@ namespace UltraWinSchedule.Tests
 			Assert.True(meeting.AllDayEvent);
 			Assert.Equal(Tuesday, meeting.StartDateTime.Date);
 			Assert.Null(this.AppointmentElement(meeting));
+		}
+
+		[Fact]
+		public void D5_AnAllDayAppointmentDraggedAlongTheAreaStaysAllDay()
+		{
+			// a holiday in the first row on Tuesday, the appointment in the second; on Monday it fits the first row
+			this.Info.Holidays.Add(Tuesday, Tuesday, "Holiday");
+			Appointment trip = this.Info.Appointments.Add(Tuesday, Tuesday.AddDays(1), "Trip");
+			trip.AllDayEvent = true;
+			Point start = Center(ElementTree.All<AllDayEventUIElement>(this.Root).Single(e => e.AllDayEvent == trip));
+			Point end = new Point(Center(this.Day(0)).X, start.Y);
+
+			this.Down(start);
+			this.Move(end);
+			this.Move(new Point(end.X + 2, end.Y));
+			this.Up(end);
+			Assert.True(trip.AllDayEvent);
+			Assert.Equal(Monday, trip.StartDateTime);
 		}
 
 		#endregion // D5 drag

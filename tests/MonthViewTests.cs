@@ -170,6 +170,51 @@ namespace UltraWinSchedule.Tests
 		}
 
 		[Fact]
+		public void AHiddenDayOfTheWeekLeavesTheGridAndADisabledOneIsGreyAndTakesNoClick()
+		{
+			this.info.DaysOfWeek[DayOfWeekEnum.Wednesday].Visible = false;
+			this.info.DaysOfWeek[DayOfWeekEnum.Tuesday].Enabled = false;
+
+			Assert.Equal(6, this.All<DayOfWeekHeaderUIElement>().Count());
+			Assert.DoesNotContain(this.All<DayUIElement>(), d => d.Date.DayOfWeek == System.DayOfWeek.Wednesday);
+			DayUIElement tuesday = this.DayElement(March.AddDays(1));
+			Assert.False(tuesday.Enabled);
+			Assert.True(this.Darkest(tuesday.GetDescendant(typeof(TextUIElement)).Rect) >= SystemColors.GrayText.GetBrightness() - 0.01f);
+
+			this.view.ClickAt(this.EmptyPointOf(March.AddDays(1)));
+			Assert.False(this.view.IsDaySelected(March.AddDays(1)));
+		}
+
+		[Fact]
+		public void ASelectedSingleDayAppointmentDrawsItsTimeAndSubjectInTheSelectedTextColour()
+		{
+			this.dentist.Selected = true;
+			SingleDayAppointmentUIElement element = this.All<SingleDayAppointmentUIElement>().Single(e => e.Appointment == this.dentist);
+
+			// No pixel of either text is darker than the selection's back colour: no black text on it.
+			List<TextUIElement> texts = ElementTree.Descendants(element).OfType<TextUIElement>().ToList();
+			Assert.Equal(2, texts.Count);
+			Assert.All(texts, t => Assert.True(this.Darkest(t.Rect) >= SystemColors.Highlight.GetBrightness() - 0.01f, t.Text));
+		}
+
+		/// <summary>The brightness (0 black, 1 white) of the darkest pixel the view draws in the rectangle.</summary>
+		private float Darkest(Rectangle r)
+		{
+			using ( Bitmap bitmap = new Bitmap(this.view.Width, this.view.Height) )
+			{
+				using ( Graphics g = Graphics.FromImage(bitmap) )
+					this.view.GetControlUIElement().Draw(g, this.view.ClientRectangle);
+
+				float darkest = 1;
+				for ( int x = r.Left; x < r.Right; x++ )
+					for ( int y = r.Top; y < r.Bottom; y++ )
+						darkest = Math.Min(darkest, bitmap.GetPixel(x, y).GetBrightness());
+
+				return darkest;
+			}
+		}
+
+		[Fact]
 		public void ShowsAppointmentsBarsHolidaysNotesAndTheMoreActivityIndicator()
 		{
 			SingleDayAppointmentUIElement dentistElement = this.All<SingleDayAppointmentUIElement>().Single(e => e.Appointment == this.dentist);
@@ -266,6 +311,23 @@ namespace UltraWinSchedule.Tests
 
 			Assert.Equal(FirstShown, this.view.GetFirstVisibleDayAsDateTime());
 			Assert.False(after);
+		}
+
+		[Fact]
+		public void TheScrollBarReportsItsScrollsAsTheWheelDoes()
+		{
+			List<string> actions = new List<string>();
+			this.view.AfterScroll += delegate(object s, AfterScrollEventArgs e) { actions.Add(e.ScrollAction.ToString()); };
+
+			// The lower arrow, the track above it and the upper arrow.
+			Rectangle bar = this.All<ScrollBarUIElement>().Single().Rect;
+			foreach ( int y in new[] { bar.Bottom - 3, bar.Bottom - 30, bar.Top + 3 } )
+			{
+				this.Root.ProcessMouseDown(new MouseEventArgs(MouseButtons.Left, 1, bar.Left + bar.Width / 2, y, 0));
+				this.Root.ProcessMouseUp(new MouseEventArgs(MouseButtons.Left, 1, bar.Left + bar.Width / 2, y, 0));
+			}
+
+			Assert.Equal(new[] { "SmallDecrement", "LargeDecrement", "SmallIncrement" }, actions);
 		}
 
 		#endregion // M2 scroll
@@ -535,6 +597,17 @@ namespace UltraWinSchedule.Tests
 			this.Root.ProcessMouseDown(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
 			this.Root.ProcessMouseUp(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
 			Assert.Equal(March.AddDays(23), more.Day.Date);
+		}
+
+		[Fact]
+		public void AWeekNumberClickSelectsTheShownDaysOfItsRow()
+		{
+			this.view.WeekendDisplayStyle = WeekendDisplayStyleEnum.Compressed;
+			this.view.ClickAt(Center(this.All<WeekNumberUIElement>().ElementAt(1)));
+
+			Assert.Equal(March.AddDays(7), this.view.ActiveDate);
+			Assert.True(Enumerable.Range(7, 7).All(i => this.view.IsDaySelected(March.AddDays(i))));
+			Assert.False(this.view.IsDaySelected(March.AddDays(6)) || this.view.IsDaySelected(March.AddDays(14)));
 		}
 
 		#endregion // M7 clicks

@@ -182,5 +182,31 @@ namespace UltraWinSchedule.Tests
 		}
 
 		#endregion // W3 keys and editing
+
+		#region W4 days of the week, font
+
+		[Fact]
+		public void AHiddenDayOfTheWeekLeavesTheWeekAndADisabledOneIsDisabled()
+		{
+			this.info.DaysOfWeek[DayOfWeekEnum.Wednesday].Visible = false;
+			this.info.DaysOfWeek[DayOfWeekEnum.Tuesday].Enabled = false;
+
+			List<DayUIElement> days = this.All<DayUIElement>();
+			Assert.Equal(6, days.Count);
+			Assert.DoesNotContain(days, d => d.Date.DayOfWeek == System.DayOfWeek.Wednesday);
+			Assert.False(this.DayElement(Monday.AddDays(1)).Enabled);
+			Assert.True(this.DayElement(Monday).Enabled);
+		}
+
+		[Fact]
+		public void AFontChangeLaysTheViewOutAgainAtOnce()
+		{
+			Func<int> height = () => this.DayElement(Monday).GetDescendant(typeof(TextUIElement)).Rect.Height;
+			int before = height();
+			this.view.Font = new Font(this.view.Font.FontFamily, this.view.Font.Size * 2);
+			Assert.True(height() > before);
+		}
+
+		#endregion // W4 days of the week, font
 	}
 }

@@ -352,7 +352,8 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 		internal void Refresh()
 		{
 			this.events.Clear();
-			this.rowCount = 0;
+			// During a drag the area keeps at least the rows it had, so it does not shrink under the mouse.
+			this.rowCount = this.dayView.CurrentState == UltraDayViewState.DraggingAppointments ? this.rowCount : 0;
 
 			UltraCalendarInfo calendarInfo = this.dayView.CalendarInfo;
 			VisibleDaysCollection days = this.dayView.VisibleDays;
@@ -409,7 +410,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 					this.AddEvent(rows, item, runStart, days.Count - 1, start, end);
 			}
 
-			this.rowCount = rows.Count;
+			this.rowCount = Math.Max(this.rowCount, rows.Count);
 		}
 
 		/// <summary>True when the span from start to end (a moment when they are equal) falls on the date.</summary>

@@ -64,6 +64,15 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
 		#region Base Class Overrides
 
+		/// <summary>
+		/// Resolves the parent appointment's appearance, so the text takes it (selected or not).
+		/// </summary>
+		protected override void InitAppearance( ref AppearanceData appearance, ref AppearancePropFlags requestedProps )
+		{
+			UltraMonthViewSingleBase control = (UltraMonthViewSingleBase)this.Control;
+			control.ResolveAppointmentAppearance( ( (SingleDayAppointmentUIElement)this.Parent ).Appointment, ref appearance, ref requestedProps );
+		}
+
 		protected override void DrawBackColor( ref UIElementDrawParams drawParams ) 
 		{
 			// Do nothing because this element is transparent.

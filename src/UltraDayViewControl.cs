@@ -878,6 +878,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			if ( this.AppointmentResizeData.IsResizing )
 			{
+				this.HideAppointmentToolTip();
 				TimeSlotUIElement timeSlotUI = this.TimeSlotNearestPoint(e.Location, false);
 				if ( timeSlotUI != null )
 					this.AppointmentResizeData.Resize(timeSlotUI.OverallPosition);

@@ -138,7 +138,7 @@ namespace Infragistics.Win
 		#region Show
 
 		/// <summary>
-		/// Shows the text under <paramref name="screenRect"/> (above it when there is no room below)
+		/// Shows the text under <paramref name="screenRect"/> (above it, cut to fit, when it does not fit below and there is more room above)
 		/// after <see cref="InitialDelay"/>, wrapped to the rectangle's width (at least 150 pixels).
 		/// </summary>
 		public void Show( Rectangle screenRect )
@@ -199,7 +199,7 @@ namespace Infragistics.Win
 			Rectangle workingArea = Screen.FromRectangle( this.screenRect ).WorkingArea;
 			Point location = new Point( this.screenRect.Left, this.screenRect.Bottom + 1 );
 
-			if ( location.Y + size.Height > workingArea.Bottom )
+			if ( location.Y + size.Height > workingArea.Bottom && this.screenRect.Top - workingArea.Top > workingArea.Bottom - this.screenRect.Bottom )
 				location.Y = this.screenRect.Top - size.Height - 1;
 
 			if ( location.X + size.Width > workingArea.Right )
@@ -207,6 +207,10 @@ namespace Infragistics.Win
 
 			location.X = Math.Max( workingArea.Left, location.X );
 			location.Y = Math.Max( workingArea.Top, location.Y );
+
+			// Above: cut to the room there, so the popup does not cover the rectangle (and the pointer).
+			if ( location.Y < this.screenRect.Top )
+				size.Height = this.screenRect.Top - 1 - location.Y;
 
 			this.form.BackColor = this.backColor;
 			this.form.Bounds = new Rectangle( location, size );
@@ -318,6 +322,8 @@ namespace Infragistics.Win
 				this.StartPosition = FormStartPosition.Manual;
 				this.ControlBox = false;
 				this.TopMost = true;
+				// Mono focuses a form shown even when ShowWithoutActivation is true, unless it cannot take focus.
+				this.Enabled = false;
 				this.SetStyle( ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint, true );
 			}
 

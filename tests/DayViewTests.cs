@@ -533,6 +533,47 @@ namespace UltraWinSchedule.Tests
 			Assert.Equal(string.Empty, this.dayView.ToolTip.ToolTipText);
 		}
 
+		[Fact]
+		public void D7_ToolTipPopupKeepsTheFocusAndClearOfThePointer()
+		{
+			// low on the screen, with a text taller than the screen: above the appointment, cut short of it
+			Rectangle screen = Screen.PrimaryScreen.WorkingArea;
+			this.form.Top = screen.Bottom - this.form.Height;
+			Appointment meeting = this.Info.Appointments.Add(Monday.AddHours(11), Monday.AddHours(12), "Meeting");
+			this.dayView.BeforeAppointmentToolTipDisplayed += (sender, e) => e.ToolTipText = new string('\n', screen.Height / 10) + "End";
+			this.dayView.Focus();
+			Application.DoEvents();
+
+			Point inside = Center(this.AppointmentElement(meeting));
+			this.Root.ProcessMouseMove(new MouseEventArgs(MouseButtons.None, 0, inside.X, inside.Y, 0));
+			FieldInfo popupField = this.dayView.ToolTip.GetType().GetField("form", BindingFlags.Instance | BindingFlags.NonPublic);
+			for ( DateTime until = DateTime.Now.AddSeconds(3); popupField.GetValue(this.dayView.ToolTip) == null && DateTime.Now < until; )
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			Application.DoEvents();
+			Form popup = (Form)popupField.GetValue(this.dayView.ToolTip);
+			Assert.True(popup.Visible);
+			Assert.True(this.dayView.Focused);
+			Assert.True(popup.Bounds.Bottom < this.dayView.RectangleToScreen(this.AppointmentElement(meeting).Rect).Top);
+		}
+
+		[Fact]
+		public void D7_ResizingHidesTheToolTip()
+		{
+			Appointment meeting = this.Info.Appointments.Add(Monday.AddHours(9), Monday.AddHours(10), "Meeting");
+			Rectangle rect = this.AppointmentElement(meeting).Rect;
+			Point bottom = new Point(rect.X + rect.Width / 2, rect.Bottom - 2);
+			this.Root.ProcessMouseMove(new MouseEventArgs(MouseButtons.None, 0, bottom.X, bottom.Y, 0));
+			Assert.NotNull(this.dayView.toolTip);
+
+			this.Down(bottom);
+			this.Move(new Point(bottom.X, bottom.Y + this.dayView.TimeSlotHeight));
+			Assert.Null(this.dayView.toolTip);
+			this.Up(new Point(bottom.X, bottom.Y + this.dayView.TimeSlotHeight));
+		}
+
 		#endregion // D7 tooltip
 
 		#region D9 dialog

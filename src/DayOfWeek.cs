@@ -81,7 +81,14 @@ namespace Infragistics.Win.UltraWinSchedule
 		public bool Visible
 		{
 			get { return this.visible; }
-			set { this.SetValue(ref this.visible, value, PropertyIds.Visible); }
+			set
+			{
+				if (value == this.visible)
+					return;
+
+				this.visible = value;
+				this.NotifyPropChange(PropertyIds.Visible);
+			}
 		}
 
 		/// <summary>
@@ -90,7 +97,14 @@ namespace Infragistics.Win.UltraWinSchedule
 		public bool Enabled
 		{
 			get { return this.enabled; }
-			set { this.SetValue(ref this.enabled, value, PropertyIds.Enabled); }
+			set
+			{
+				if (value == this.enabled)
+					return;
+
+				this.enabled = value;
+				this.NotifyPropChange(PropertyIds.Enabled);
+			}
 		}
 
 		/// <summary>
@@ -134,23 +148,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		#endregion Properties
-
-		#region SetValue
-
-		/// <summary>
-		/// Sets the field to the value and raises the change notification for the property,
-		/// unless the value is the same.
-		/// </summary>
-		private void SetValue(ref bool field, bool value, PropertyIds propId)
-		{
-			if (value == field)
-				return;
-
-			field = value;
-			this.NotifyPropChange(propId);
-		}
-
-		#endregion SetValue
 	}
 
 	#endregion DayOfWeek

@@ -138,7 +138,7 @@ namespace Infragistics.Win
 		#region Show
 
 		/// <summary>
-		/// Shows the text under <paramref name="screenRect"/> (above it, cut to fit, when it does not fit below and there is more room above)
+		/// Shows the text under <paramref name="screenRect"/> (above it when it does not fit below and there is more room above), cut to fit,
 		/// after <see cref="InitialDelay"/>, wrapped to the rectangle's width (at least 150 pixels).
 		/// </summary>
 		public void Show( Rectangle screenRect )
@@ -208,9 +208,11 @@ namespace Infragistics.Win
 			location.X = Math.Max( workingArea.Left, location.X );
 			location.Y = Math.Max( workingArea.Top, location.Y );
 
-			// Above: cut to the room there, so the popup does not cover the rectangle (and the pointer).
+			// Above: cut to the room there, so the popup does not cover the rectangle (and the pointer); below: cut to the screen.
 			if ( location.Y < this.screenRect.Top )
 				size.Height = this.screenRect.Top - 1 - location.Y;
+			else
+				size.Height = Math.Min( size.Height, workingArea.Bottom - location.Y );
 
 			this.form.BackColor = this.backColor;
 			this.form.Bounds = new Rectangle( location, size );

@@ -471,6 +471,26 @@ namespace UltraWinSchedule.Tests
 			Assert.Equal(Monday, trip.StartDateTime);
 		}
 
+		[Fact]
+		public void D5_AnAllDayAppointmentDraggedIntoTheSlotsLandsUnderThePointer()
+		{
+			// on its way in it is for a moment a 24-hour appointment that shares Tuesday with the workshop (two rows)
+			Appointment dayOff = this.Info.Appointments.Add(Monday, Tuesday, "Day off");
+			dayOff.AllDayEvent = true;
+			this.Info.Appointments.Add(Tuesday.AddHours(9), Tuesday.AddHours(36), "Workshop");
+			Point start = Center(ElementTree.All<AllDayEventUIElement>(this.Root).Single(e => e.AllDayEvent == dayOff));
+			int firstSlot = this.Day(0).ChildElements.OfType<TimeSlotUIElement>().Min(s => s.TimeSlotIndex);
+			Point end = Center(this.Slot(0, firstSlot + 4));
+			DateTime underThePointer = this.Slot(0, firstSlot + 4).StartDateTime;
+
+			this.Down(start);
+			this.Move(Center(this.Slot(0, firstSlot)));
+			this.Move(new Point(end.X, end.Y - 1));
+			this.Move(end);
+			this.Up(end);
+			Assert.Equal(underThePointer, dayOff.StartDateTime);
+		}
+
 		#endregion // D5 drag
 
 		#region D6 resize
@@ -537,26 +557,41 @@ namespace UltraWinSchedule.Tests
 		public void D7_ToolTipPopupKeepsTheFocusAndClearOfThePointer()
 		{
 			// low on the screen, with a text taller than the screen: above the appointment, cut short of it
+			// (the real pointer is put in a corner the form does not reach, so it moves no tooltip)
 			Rectangle screen = Screen.PrimaryScreen.WorkingArea;
+			Cursor.Position = new Point(screen.Right - 1, screen.Top);
 			this.form.Top = screen.Bottom - this.form.Height;
 			Appointment meeting = this.Info.Appointments.Add(Monday.AddHours(11), Monday.AddHours(12), "Meeting");
 			this.dayView.BeforeAppointmentToolTipDisplayed += (sender, e) => e.ToolTipText = new string('\n', screen.Height / 10) + "End";
 			this.dayView.Focus();
 			Application.DoEvents();
 
-			Point inside = Center(this.AppointmentElement(meeting));
-			this.Root.ProcessMouseMove(new MouseEventArgs(MouseButtons.None, 0, inside.X, inside.Y, 0));
-			FieldInfo popupField = this.dayView.ToolTip.GetType().GetField("form", BindingFlags.Instance | BindingFlags.NonPublic);
-			for ( DateTime until = DateTime.Now.AddSeconds(3); popupField.GetValue(this.dayView.ToolTip) == null && DateTime.Now < until; )
+			Func<Form> hover = delegate
 			{
+				Point inside = Center(this.AppointmentElement(meeting));
+				this.Root.ProcessMouseMove(new MouseEventArgs(MouseButtons.None, 0, inside.X, inside.Y, 0));
+				FieldInfo popupField = this.dayView.ToolTip.GetType().GetField("form", BindingFlags.Instance | BindingFlags.NonPublic);
+				for ( DateTime until = DateTime.Now.AddSeconds(3); popupField.GetValue(this.dayView.ToolTip) == null && DateTime.Now < until; )
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(20);
+				}
 				Application.DoEvents();
-				System.Threading.Thread.Sleep(20);
-			}
-			Application.DoEvents();
-			Form popup = (Form)popupField.GetValue(this.dayView.ToolTip);
+				return (Form)popupField.GetValue(this.dayView.ToolTip);
+			};
+			Form popup = hover();
 			Assert.True(popup.Visible);
 			Assert.True(this.dayView.Focused);
 			Assert.True(popup.Bounds.Bottom < this.dayView.RectangleToScreen(this.AppointmentElement(meeting).Rect).Top);
+
+			// high on the screen: below the appointment, cut to the screen
+			Point outside = Center(this.Slot(0, 26));
+			this.Root.ProcessMouseMove(new MouseEventArgs(MouseButtons.None, 0, outside.X, outside.Y, 0));
+			this.form.Top = screen.Top;
+			Application.DoEvents();
+			popup = hover();
+			Assert.True(popup.Bounds.Top > this.dayView.RectangleToScreen(this.AppointmentElement(meeting).Rect).Bottom);
+			Assert.True(popup.Bounds.Bottom <= screen.Bottom);
 		}
 
 		[Fact]

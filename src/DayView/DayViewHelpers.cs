@@ -321,6 +321,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 		private UltraDayView dayView;
 		private ArrayList events = new ArrayList();
 		private int rowCount;
+		private int rowCountBeforeDrag;
 
 		internal AllDayEventManager(UltraDayView dayView)
 		{
@@ -352,8 +353,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 		internal void Refresh()
 		{
 			this.events.Clear();
-			// During a drag the area keeps at least the rows it had, so it does not shrink under the mouse.
-			this.rowCount = this.dayView.CurrentState == UltraDayViewState.DraggingAppointments ? this.rowCount : 0;
+			this.rowCount = 0;
 
 			UltraCalendarInfo calendarInfo = this.dayView.CalendarInfo;
 			VisibleDaysCollection days = this.dayView.VisibleDays;
@@ -410,7 +410,11 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 					this.AddEvent(rows, item, runStart, days.Count - 1, start, end);
 			}
 
-			this.rowCount = Math.Max(this.rowCount, rows.Count);
+			// During a drag the area keeps at least the rows it had when the drag began, so it does not shrink under the mouse.
+			bool dragging = this.dayView.CurrentState == UltraDayViewState.DraggingAppointments;
+			if ( !dragging )
+				this.rowCountBeforeDrag = rows.Count;
+			this.rowCount = Math.Max(dragging ? this.rowCountBeforeDrag : 0, rows.Count);
 		}
 
 		/// <summary>True when the span from start to end (a moment when they are equal) falls on the date.</summary>

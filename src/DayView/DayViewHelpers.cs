@@ -411,10 +411,9 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			}
 
 			// During a drag the area keeps at least the rows it had when the drag began, so it does not shrink under the mouse.
-			bool dragging = this.dayView.CurrentState == UltraDayViewState.DraggingAppointments;
-			if ( !dragging )
+			if ( this.dayView.CurrentState != UltraDayViewState.DraggingAppointments )
 				this.rowCountBeforeDrag = rows.Count;
-			this.rowCount = Math.Max(dragging ? this.rowCountBeforeDrag : 0, rows.Count);
+			this.rowCount = Math.Max(this.rowCountBeforeDrag, rows.Count);
 		}
 
 		/// <summary>True when the span from start to end (a moment when they are equal) falls on the date.</summary>

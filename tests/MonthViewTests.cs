@@ -263,6 +263,15 @@ namespace UltraWinSchedule.Tests
 			Assert.Equal(March.AddDays(13), this.view.ActiveDate);
 			this.view.Key(Keys.Home);
 			Assert.Equal(March.AddDays(7), this.view.ActiveDate);
+
+			// Bars from Sunday into the next row that the half-height Sunday cannot hold become
+			// its more-activity indicator, not a second bar over the last one that fits.
+			for ( int i = 0; i < 6; i++ )
+				this.info.Appointments.Add(March.AddDays(6).AddHours(9), March.AddDays(7).AddHours(9), "Trip " + i);
+			List<Rectangle> bars = this.All<MultiDayAppointmentUIElement>().Select(b => b.Rect).Where(r => sunday.Contains(r)).ToList();
+			Assert.NotEmpty(bars);
+			Assert.Equal(bars.Count, bars.Select(r => r.Top).Distinct().Count());
+			Assert.Contains(this.All<MoreActivityIndicatorUIElement>(), m => m.Date == March.AddDays(6));
 		}
 
 		#endregion // M1 display

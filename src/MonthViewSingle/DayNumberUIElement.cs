@@ -186,18 +186,18 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			if ( appearance.HasPropertyBeenSet( AppearancePropFlags.ImageBackground ) )
 			{
 				// An image background may be set while Image holds no usable Image; then image
-				// stays null.
+				// stays null, nothing is added and the text takes the whole inner rectangle.
 				Image imageElement = appearance.Image as Image;
 
 				if ( imageElement != null )
+				{
 					image = new ImageUIElement( this, imageElement );
 
-				// A null image is still added in that case, and the text then takes the whole
-				// inner rectangle.
-				this.ChildElements.Add( image );
+					this.ChildElements.Add( image );
 
-				// The image is aligned before its width is read below to shift the text.
-				control.AlignImageUIElement( image, control.ConvertHAlignVAlignToContentAlignment( appearance.ImageHAlign, appearance.ImageVAlign ) );
+					// The image is aligned before its width is read below to shift the text.
+					control.AlignImageUIElement( image, control.ConvertHAlignVAlignToContentAlignment( appearance.ImageHAlign, appearance.ImageVAlign ) );
+				}
 			}
 
 			TextUIElement textUIElement = new TextUIElement( this, text );

@@ -133,7 +133,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			}
 		}
 		/// <summary>
-		/// Returns whether the border style, if it is single or etched, will allow
+		/// Returns whether the border style, if it is a line style (solid, dashed or dotted), will allow
 		/// two adjacent borders to be reduced down to one.
 		/// </summary>
 		internal bool CanMergeAdjacentBorders()
@@ -143,9 +143,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			UIElementBorderStyle borderStyle = control.GetResolvedBorderStyleDayOfWeekHeader();
 
 			// Only these three border styles let neighbouring headers share one border line.
-			if ( borderStyle == UIElementBorderStyle.Inset ||
+			if ( borderStyle == UIElementBorderStyle.Dashed ||
 				borderStyle == UIElementBorderStyle.Solid ||
-				borderStyle == UIElementBorderStyle.Raised )
+				borderStyle == UIElementBorderStyle.Dotted )
 				return true;
 
 			return false;

@@ -174,14 +174,14 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			{
 				ImageUIElement imageUIElement = null;
 				Image image = appearance1.Image as Image;
+				// As in the day number element, no image element is added when the image
+				// background is set without an Image.
 				if ( null != image )
 				{
 					imageUIElement = new ImageUIElement( this, image );
+					this.ChildElements.Add( imageUIElement );
+					control.AlignImageUIElement( imageUIElement, control.ConvertHAlignVAlignToContentAlignment( appearance1.ImageHAlign, appearance1.ImageVAlign ) );
 				}
-				// As in the day number element, a null image element can be added when the image
-				// background is set without an Image.
-				this.ChildElements.Add( imageUIElement );
-				control.AlignImageUIElement( imageUIElement, control.ConvertHAlignVAlignToContentAlignment( appearance1.ImageHAlign, appearance1.ImageVAlign ) );
 			}
 
 

@@ -169,10 +169,10 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				if (img != null)
 				{
 					imageElement = new ImageUIElement( this, img );
-				}
 
-				this.ChildElements.Add(imageElement);
-				control.AlignImageUIElement(imageElement, control.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+					this.ChildElements.Add(imageElement);
+					control.AlignImageUIElement(imageElement, control.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+				}
 			}
 			
 			// create a font

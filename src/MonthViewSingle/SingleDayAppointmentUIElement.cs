@@ -217,9 +217,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			int i = 0;
 			foreach( Image image in imageList.Images )
 			{
-				// Each image is offset by its index times its width plus 2. Every rectangle uses
-				// the type image's size.
-				int newLeft = left + i * (image.Width + IMAGE_PAD);
+				// Each image is offset by its index times the type image's width plus 2, and every
+				// rectangle uses the type image's size.
+				int newLeft = left + i * (width + IMAGE_PAD);
 				int newTop = top + IMAGE_PAD;
 
 				// Create new ImageUIElement and set its rect.
@@ -244,6 +244,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			int textLeft = left + imageListWidth;
 			textElement.Rect = new Rectangle( textLeft, this.RectInsideBorders.Y, this.RectInsideBorders.Width - imageListWidth, this.RectInsideBorders.Height );
 			this.ChildElements.Add( textElement );
+			imageList.Dispose();
 		}	
 
 		#region LocalizedShortTimeFormat
@@ -350,11 +351,12 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 		/// </summary>
 		internal string GetTimeRangeDisplayString( bool ignoreControlProperties )
 		{
-			// With the system setting, the formatted start time is returned, plus "-" and the end
-			// time when the end time is visible. Clock mode returns an empty string unless control
-			// properties are ignored. Time24Hour uses "HH:mm"; other styles use the AM/PM form.
+			// With the system setting and control properties not ignored, the formatted start time
+			// is returned, plus "-" and the end time when the end time is visible. Clock mode
+			// returns an empty string unless control properties are ignored. Time24Hour uses
+			// "HH:mm"; other styles use the AM/PM form.
 			UltraMonthViewSingleBase control = (UltraMonthViewSingleBase)this.Control;
-			if ( control.TimeDisplayStyle == TimeDisplayStyleEnum.UseSystemSetting )
+			if ( !ignoreControlProperties && control.TimeDisplayStyle == TimeDisplayStyleEnum.UseSystemSetting )
 			{
 				if ( control.AppointmentEndTimeVisible )
 				{

@@ -135,13 +135,13 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				if ( image != null )
 				{
 					imageElement = new ImageUIElement( this,  image );
+
+					// add image element to collection
+					this.ChildElements.Add( imageElement );
+
+					// align the image
+					month.AlignImageUIElement(imageElement, month.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
 				}
-
-				// add image element to collection
-				this.ChildElements.Add( imageElement );
-
-				// align the image
-				month.AlignImageUIElement(imageElement, month.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
 			}
 
 			// The control font is the base; appearance font data only overrides what it sets. A
@@ -168,11 +168,11 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			if(month.MeasureString(this.Holiday.Name, this.Holiday).Width >= this.Rect.Width - (month.GetHolidayPaddingConst())*2)
 				appData.TextHAlign = HAlign.Left;
 				
-			// Without an image the text fills the whole inner rectangle. Otherwise the image width
-			// is taken away from the side the image is aligned to, and centred images leave the
-			// text rectangle unchanged.
+			// Without an image the text is aligned in the whole inner rectangle, in the font
+			// resolved above. Otherwise the image width is taken away from the side the image is
+			// aligned to, and centred images leave the text rectangle unchanged.
 			if (imageElement == null)
-				textElement.Rect = this.RectInsideBorders;
+				month.AlignTextUIElement(textElement, font, month.ConvertHAlignVAlignToContentAlignment(appData.TextHAlign, appData.TextVAlign));
 			else
 			{
 				Rectangle rect = this.RectInsideBorders;

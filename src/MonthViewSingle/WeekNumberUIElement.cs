@@ -170,13 +170,14 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				if ( image != null )
 				{
 					imageElement = new ImageUIElement( this,  image );
-				}
-				// add image element to collection
-				this.ChildElements.Add( imageElement );
 
-				// align the image
-				ctl.AlignImageUIElement(imageElement, 
-					ctl.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+					// add image element to collection
+					this.ChildElements.Add( imageElement );
+
+					// align the image
+					ctl.AlignImageUIElement(imageElement, 
+						ctl.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+				}
 			}
 
 			// get the week number as a string

@@ -416,6 +416,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 											{
 												firstTimeThrough = false;
 												this.AddMoreActivityUIElement( dayElement );
+												multiDayActivityUIElement = null;
 											}
 											else
 											{
@@ -464,6 +465,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 									if ( height > dayElement.MultiDayActivityArea.Height )
 									{
 										this.AddMoreActivityUIElement( dayElement );
+										multiDayActivityUIElement = null;
 									}
 									else
 									{
@@ -784,6 +786,10 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
 			DateTime startDate = control.RemoveTime( appointment.StartDateTime );
 			DateTime endDate   = control.RemoveTime( appointment.EndDateTime );
+
+			// An end at exactly midnight belongs to the day before, as in the bar layout.
+			if ( appointment.EndDateTime == appointment.EndDateTime.Date && startDate != endDate )
+				endDate = endDate.AddDays( -1 );
 
 			this.ShowMoreActivityIndicatorForDayUIElements( startDate, endDate );
 		}

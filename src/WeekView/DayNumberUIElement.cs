@@ -165,17 +165,16 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 			if ( appearance.HasPropertyBeenSet( AppearancePropFlags.Image ) )
 			{
 				System.Drawing.Image image = (Image)appearance.Image;
+
+				// No image element is added when the appearance image is null.
 				if ( image != null )
+				{
 					imageElement = new ImageUIElement( this, image );
+					this.ChildElements.Add( imageElement );
 
-				// The image element is added to the children even when the appearance image is
-				// null, so the collection may receive a null entry and AlignImageUIElement may
-				// receive null.
-				this.ChildElements.Add( imageElement );
-
-				// set image alignment relative to day header rect
-				control.AlignImageUIElement( imageElement, control.ConvertHAlignVAlignToContentAlignment( appearance.ImageHAlign, appearance.ImageVAlign ) );
-
+					// set image alignment relative to day header rect
+					control.AlignImageUIElement( imageElement, control.ConvertHAlignVAlignToContentAlignment( appearance.ImageHAlign, appearance.ImageVAlign ) );
+				}
 			}			
 
 			// Add text element

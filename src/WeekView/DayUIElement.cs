@@ -1096,11 +1096,11 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
             uwv.ResolveDayHeaderAppearance( this.Date, ref appData, ref flags);
 
-            // The image is returned only if the resolved header appearance holds an Image. An
-            // image of any other type yields a null, which is dereferenced below.
+            // The image is returned only if the resolved header appearance holds an Image; an
+            // image of any other type counts as none.
             Image image = appData.Image as System.Drawing.Image;
 
-            if (appData.Image == null)
+            if (image == null)
                 return 0;
 
             return image.Height;

@@ -949,7 +949,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				// with no +1. With 30-minute slots, first visible slot ending 8:30 at index 16 and
 				// the start at 9:30, 60 / 30 = 2 gives index 18, the 9:00 slot just before it.
 				int index = this.firstVisibleTimeSlotIndex + totalMinsDifferenceFromEndOfFirstTimeSlot / numberOfMinutes;
-				previousTimeSlotUI = this.TimeSlotFromDateAndIndex(appointment.EndDateTime, index);
+				previousTimeSlotUI = this.TimeSlotFromDateAndIndex(appointment.StartDateTime, index);
 				this.EnsureTimeSlotVisible(index, false);
 			}
 

@@ -434,6 +434,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
                     this.RectInsideBorders.Left + widthOfPreceedingVisibleDays,
                     this.RectInsideBorders.Bottom));
             }
+            borderPen.Dispose();
         }
 
         #endregion DrawForeground
@@ -936,7 +937,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
                 // Create the image elements.
 
                 // Determine the images display position.
-                int x = imagesLeft + i * (imageList.ImageSize.Width + 2);
+                int x = imagesLeft + i * (startXImage + 2);
 
                 ImageUIElement element = new ImageUIElement(this, imageList.Images[i]);
 
@@ -946,8 +947,9 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
                 // After n icons, the text offset is 2 + n × (icon width + 2). For example, two
                 // 16-pixel icons give 38.
-                startXText = startXText + imageList.ImageSize.Width + 2;
+                startXText = startXText + startXImage + 2;
             }
+            imageList.Dispose();
 
             // Create the text element.
             TextUIElement textElement = new TextUIElement(this, appointment.calendarDescription);

@@ -146,11 +146,10 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			{
 				for (int imageIndex = 0; imageIndex < imagesPerLine; imageIndex++)
 				{
-					// The step between images comes from the ImageList's ImageSize plus a 2-pixel
-					// gap, while each element's own size comes from the type image. If those two
-					// sizes differ, the images overlap or leave gaps.
-					currentXLeftMargin = imagesLeft + (imageIndex * (calendarImages.ImageSize.Width + 2));
-					currentYTopMargin = imagesTop + (imageLine * (calendarImages.ImageSize.Height + 2));
+					// The step between images is the type image's size plus a 2-pixel gap, as is
+					// each element's own size and the text margin below.
+					currentXLeftMargin = imagesLeft + (imageIndex * (imageWidth + 2));
+					currentYTopMargin = imagesTop + (imageLine * (imageHeight + 2));
 
 					ImageUIElement imageElem =
 						new ImageUIElement(this, calendarImages.Images[currentImageCount]);
@@ -167,6 +166,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 				}
 				imageLine++;
 			}
+			calendarImages.Dispose();
 
 			// place text, if appointment description is not already equal to subject
 			string apptDescriptionText = this.Appointment.calendarDescription == null ? string.Empty : this.Appointment.calendarDescription;
@@ -333,7 +333,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			{
 				// get the percentage down the color bar from 0-1 that the busy part of
 				// the color bar should cover
-				if (visibleApptMinutes != (visibleMinutes - 1))
+				if (visibleApptMinutes != (visibleMinutes + 1))
 				{
 					float percentageHeightOfColorBar = 0.0f;
 					// Because of the minus one minute, an appointment that fills its slots can be

@@ -236,8 +236,8 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
         protected override void DrawForeground( ref UIElementDrawParams drawParams )
         {
             Pen borderPen = drawParams.GetPen( DrawCache.PenType.Border, this.DayView.TimeSlotDescriptorAreaDividerLineColor );
-            // This brush is created here and disposed at the end of the method; the border pen
-            // comes from the draw cache and is not disposed here.
+            // This brush and the font below are created here and disposed at the end of the
+            // method; the border pen comes from the draw cache and is not disposed here.
             Brush textBrush = new SolidBrush( this.DayView.TimeSlotDescriptorAppearance.ForeColor );
 
             // Only Bold and Italic are taken from the appearance font; size is fixed at 8.25 and
@@ -340,6 +340,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
             }
 
             textBrush.Dispose();
+            font.Dispose();
         }
 
         #endregion //DrawForeground

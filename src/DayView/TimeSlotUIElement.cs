@@ -307,6 +307,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
             drawParams.Graphics.DrawLine( blackPen, topLeftBlackLine, bottomLeftBlackLine );
             drawParams.Graphics.DrawLine( blackPen, topRightBlackLine, bottomRightBlackLine );
+            blackPen.Dispose();
             busyIdleBrush.Dispose();
 
             // draw the rest of the "busy" bar
